@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class IconPreview : MonoBehaviour {
+
+    public Sprite[] icons;
+    GameObject icon;
+    private void Awake()
+    {
+        // One child Image per sprite, named icon0, icon1 and so on, in array order. This runs
+        // once, so later changes to icons are not shown.
+        for (int i = 0; i < icons.Length; i++)
+        {
+            icon = new GameObject("icon" + i);
+            icon.transform.SetParent(gameObject.transform);
+            icon.AddComponent<RectTransform>();
+            icon.AddComponent<Image>();
+            icon.GetComponent<Image>().sprite = icons[i];
+        }
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}
