@@ -22,8 +22,7 @@ namespace Host
 				else script = args[i];
 			}
 			TextReader input = script == null ? Console.In : new StreamReader(script);
-			Scenes.Register();
-			Prefabs.Register();
+			Builders.Register();
 			Engine.LoadSceneNow(BootScene);
 			string line;
 			int lineNo = 0;
