@@ -282,7 +282,7 @@ public class lordAI :EnemyAI1,SetAI
         }
     }
 
-    public override void OnSpriteFrameStart(Sprite.FrameEvent frameEvent)
+    public override void OnSpriteFrameStart(SpriteFactory.Sprite.FrameEvent frameEvent)
     {
         // This placeholder is replaced by the case that needs it.
         SpecialAttack info = new SpecialAttack();

@@ -305,7 +305,7 @@ public class butcher : EnemyAI1, SetAI
     }
 
     /* SpriteのFrameでEventを呼び出し */
-    public override void OnSpriteFrameStart(Sprite.FrameEvent frameEvent)
+    public override void OnSpriteFrameStart(SpriteFactory.Sprite.FrameEvent frameEvent)
     {
         base.OnSpriteFrameStart(frameEvent);
         if (frameEvent.eventString == "sp3Shake")

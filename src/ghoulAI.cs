@@ -266,7 +266,7 @@ public class ghoulAI : EnemyAI1, SetAI{
                 newSp.type = SpecialAttackType.standard;
                 // The copy, not sp, is handed to startSPAttack, with Vector3.zero as its position
                 // argument.
-                StartCoroutine(GetComponent<MainControl>().startSPAttack(characterData.spCastParticleIdx, Vector3.zero, newSp));
+                StartCoroutine(GetComponent<MainControl>().startSPAttack(characterData.spCastParticleIdx, Vector3.zero, newSp, 0));
                 break;
             case "jump":
                 doRandomJump();

@@ -460,7 +460,7 @@ public class monk : player, initData
         base.spAttack(spName, 0.0f);
     }
 
-    public override void OnSpriteFrameStart(FrameEvent frameEvent)
+    public override void OnSpriteFrameStart(SpriteFactory.Sprite.FrameEvent frameEvent)
     {
         base.OnSpriteFrameStart(frameEvent);
 

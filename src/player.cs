@@ -620,9 +620,9 @@ public class player : MainControl, RangeDetector {
 						// A closer SINGLE item always replaces the current pick, while a closer
 						// non-SINGLE item only replaces another non-SINGLE one that the inventory
 						// can still hold.
-						if(chkItem.itemType == itemType.SINGLE) {
+						if(chkItem.itemType == ItemType.SINGLE) {
 							nearestItem = go;
-						} else if(nearestItem.GetComponent<itemBase>().itemType != itemType.SINGLE && !characterData.checkItemIsFull(go.name)) {
+						} else if(nearestItem.GetComponent<itemBase>().itemType != ItemType.SINGLE && !characterData.checkItemIsFull(go.name)) {
 								nearestItem = go;
 						}
 					}

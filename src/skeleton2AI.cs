@@ -356,7 +356,7 @@ public class skeleton2AI : EnemyAI1, SetAI {
 		}
 		if (!isRecoverying()) {
 			animator.Play("sp-attack1");
-			StartCoroutine(startSPAttack(-1, Vector3.zero, characterData.specialAttacks[0]));
+			StartCoroutine(startSPAttack(-1, Vector3.zero, characterData.specialAttacks[0], 0));
 		}
 	}
 	

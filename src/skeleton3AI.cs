@@ -219,7 +219,7 @@ public class skeleton3AI : EnemyAI1, SetAI {
 	/// </summary>
 	public void SPAttack2 (Vector3 targetPos, SpecialAttack sp) {
 		if (sp.name == "sp-attack2") {
-			StartCoroutine (startSPAttack (characterData.spCastParticleIdx, Vector3.zero, characterData.specialAttacks [1]));
+			StartCoroutine (startSPAttack (characterData.spCastParticleIdx, Vector3.zero, characterData.specialAttacks [1], 0));
 		}
 	}
 	

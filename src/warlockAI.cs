@@ -81,9 +81,9 @@ using UnityEngine;
 
             characterData.hitParticleIdx = 0;
             characterData.attackDatas = new List<AttackData>();
-            characterData.attackDatas.Add(new AttackData("attack1", 0.25f, UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}, true));
-            characterData.attackDatas.Add(new AttackData("attack2", 0.25f, UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}, true));
-            characterData.attackDatas.Add(new AttackData("attack3", 0.25f, UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}, true));
+            characterData.attackDatas.Add(new AttackData("attack1", 0.25f, (int)UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}, true));
+            characterData.attackDatas.Add(new AttackData("attack2", 0.25f, (int)UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}, true));
+            characterData.attackDatas.Add(new AttackData("attack3", 0.25f, (int)UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}, true));
             for (int attackIdx = 0; attackIdx < 3; attackIdx++)
             {
                 // Only attack1 keeps isAnimate, so attack2 and attack3 add no animation of their
@@ -150,7 +150,7 @@ using UnityEngine;
             // Runs once, building the single summon entry at index 0.
             for (int attackIdx = 0; attackIdx < 1; attackIdx++)
             {
-                characterData.specialAttacks[0].attackDatas.Add(new AttackData("sp-attack1", 0f, UnitType.enemy, new Vector3[]{new Vector3(0f, -0.35f, -0.15f)}));
+                characterData.specialAttacks[0].attackDatas.Add(new AttackData("sp-attack1", 0f, (int)UnitType.enemy, new Vector3[]{new Vector3(0f, -0.35f, -0.15f)}));
 
                 //emit objects
                 characterData.specialAttacks[0].attackDatas[attackIdx].createObject = true;
@@ -189,7 +189,7 @@ using UnityEngine;
             characterData.specialAttacks[1].minTriggerDistance = 0f;
             characterData.specialAttacks[1].maxTriggerDistance = 9999f;
             characterData.specialAttacks[1].coolDownTime = 2f;
-            characterData.specialAttacks[1].attackDatas.Add(new AttackData("sp-attack2", 0f, UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}));
+            characterData.specialAttacks[1].attackDatas.Add(new AttackData("sp-attack2", 0f, (int)UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}));
             characterData.specialAttacks[1].attackDatas[0].move = new Vector3(1f, 0, 0);
             characterData.specialAttacks[1].attackDatas[0].moveSpeed = 6.5f;
             // The dash starts 0.52 s into the attack and moves for 0.5 s at speed 6.5.
@@ -214,7 +214,7 @@ using UnityEngine;
             characterData.specialAttacks[2].position = new Vector3(0, -0.9f, 0);
             // Area of 6 x 2 x 6 placed 0.9 below the boss.
             characterData.specialAttacks[2].size = new Vector3(6f, 2f, 6f);
-            characterData.specialAttacks[2].attackDatas.Add(new AttackData("sp-attack3", 0f, UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}));
+            characterData.specialAttacks[2].attackDatas.Add(new AttackData("sp-attack3", 0f, (int)UnitType.enemy, new Vector3[]{new Vector3(-0.2f, 0.9f, 0f)}));
             characterData.specialAttacks[2].attackDatas[0].attackForce = new Vector3[]{new Vector3(0f, 0, 0)};
             characterData.specialAttacks[2].attackDatas[0].attackForceAir = new Vector3[]{new Vector3(0f, 0, 0)};
             characterData.specialAttacks[2].attackDatas[0].magicDamage = 0.5f;
@@ -251,7 +251,7 @@ using UnityEngine;
             characterData.specialAttacks[3].randomOffsetX = 0f;
             characterData.specialAttacks[3].randomOffsetZ = 0f;
                 // The black hole has a single attack entry at index 0.
-                characterData.specialAttacks[3].attackDatas.Add(new AttackData("BlackHole", 0f, UnitType.enemy, new Vector3[]{new Vector3(0f, -0.35f, -0.15f)}));
+                characterData.specialAttacks[3].attackDatas.Add(new AttackData("BlackHole", 0f, (int)UnitType.enemy, new Vector3[]{new Vector3(0f, -0.35f, -0.15f)}));
                 characterData.specialAttacks[3].attackDatas[0].attackForce = new Vector3[]{new Vector3(9f, 0, 0)};
                 characterData.specialAttacks[3].attackDatas[0].attackForceAir = new Vector3[]{new Vector3(1.2f, 10f, 0)};
 
@@ -303,7 +303,7 @@ using UnityEngine;
             float creationTime = 3.93f;
             for (int attackIdx = 0; attackIdx < 3; attackIdx++)
             {
-                characterData.specialAttacks[4].attackDatas.Add(new AttackData("Meteor", 0f, UnitType.enemy, new Vector3[]{new Vector3(0f, -0.35f, -0.15f)}));
+                characterData.specialAttacks[4].attackDatas.Add(new AttackData("Meteor", 0f, (int)UnitType.enemy, new Vector3[]{new Vector3(0f, -0.35f, -0.15f)}));
                 characterData.specialAttacks[4].attackDatas[attackIdx].attackForce = new Vector3[]{new Vector3(1f, 15f, 0)};
                 characterData.specialAttacks[4].attackDatas[attackIdx].attackForceAir = new Vector3[]{new Vector3(1f, 15f, 0)};
 
@@ -364,7 +364,7 @@ using UnityEngine;
                 {
                     // Each strike gets a distinct name by appending its index, e.g.
                     // "ThunderStorm0" to "ThunderStorm44".
-                    characterData.specialAttacks[newSPIndex].attackDatas.Add(new AttackData("ThunderStorm" + attackIdx, 0f, UnitType.enemy, new Vector3[]{new Vector3(0f, -0.35f, -0.15f)}));
+                    characterData.specialAttacks[newSPIndex].attackDatas.Add(new AttackData("ThunderStorm" + attackIdx, 0f, (int)UnitType.enemy, new Vector3[]{new Vector3(0f, -0.35f, -0.15f)}));
                     characterData.specialAttacks[newSPIndex].attackDatas[attackIdx].attackForce = new Vector3[]{new Vector3(5f, 0, 0)};
                     characterData.specialAttacks[newSPIndex].attackDatas[attackIdx].attackForceAir = new Vector3[]{new Vector3(5f, 5f, 0)};
 

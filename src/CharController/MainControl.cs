@@ -2136,7 +2136,7 @@ namespace CharController
                     }
                 }
 
-                if (data.createObjectType == AttackObjectType.sprite)
+                if (data.createObjectType == CreateObjectType.sprite)
                 {
                     if (animator.isFlippedX)
                     {

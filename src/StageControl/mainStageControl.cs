@@ -983,7 +983,7 @@ namespace StageControl
         /// </summary>
         private void OnSceneObjectBreak(breakableItems item)
         {
-            if (item.SpawnItem != DropItem.DropItems.None && item.dropForPlayer <= playersControl.Count - 1)
+            if (item.SpawnItem != DropItem.none && item.dropForPlayer <= playersControl.Count - 1)
             {
                 dropItemResult dropItem = new dropItemResult();
                 dropItem.item = item.SpawnItem;
@@ -3139,7 +3139,7 @@ namespace StageControl
 
                 // A fixed drop takes priority. Otherwise a random roll uses dropItemRate as a
                 // probability from 0 to 1.
-                if (enemyControl.dropItem != DropItem.DropItems.None)
+                if (enemyControl.dropItem != DropItem.none)
                 {
                     StartCoroutine(spawnItem(enemyControl.transform.position, enemyControl.dropItem, 0.3f));
                 }
@@ -3154,7 +3154,7 @@ namespace StageControl
                     }
                 }
                 inScenesEnemies.Remove(enemyObject);
-                enemyControl.killAfter();
+                enemyControl.killAfter(1f);
             }
         }
 
@@ -3174,7 +3174,7 @@ namespace StageControl
         /// </summary>
         IEnumerator spawnItem(Vector3 position, dropItemResult dropItem, float afterSecs, bool rndDir = true)
         {
-            if (dropItem.item != DropItem.DropItems.None)
+            if (dropItem.item != DropItem.none)
             {
                 dropItemResult finalDropItem = new dropItemResult();
                 float rndDirX = 0.0f;
@@ -3196,7 +3196,7 @@ namespace StageControl
                     finalDropItem = dropItem;
                 }
 
-                if (finalDropItem.item != DropItem.DropItems.None)
+                if (finalDropItem.item != DropItem.none)
                 {
                     GameObject itemRef = itemList.Find(item => { return item.name == finalDropItem.item.ToString(); });
                     itemBase itembase = itemRef.GetComponent<itemBase>();
