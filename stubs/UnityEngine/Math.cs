@@ -1,4 +1,5 @@
-// Stand-in for Unity's math value types (UnityEngine): plain C# versions of the members the game calls.
+// Stand-in for Unity's math value types (UnityEngine): plain C# versions of the members the game
+// calls, Random (seedable) and AnimationCurve.
 using System;
 
 namespace UnityEngine
@@ -302,5 +303,70 @@ namespace UnityEngine
 		}
 		public Vector3 ClosestPoint(Vector3 p) { return Vector3.Max(min, Vector3.Min(max, p)); }
 		public void Encapsulate(Bounds o) { Vector3 a = Vector3.Min(min, o.min), b = Vector3.Max(max, o.max); center = (a + b) * 0.5f; extents = (b - a) * 0.5f; }
+	}
+
+	public struct Color32
+	{
+		public byte r, g, b, a;
+		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static Color32 Lerp(Color32 x, Color32 y, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Color32((byte)(x.r + (y.r - x.r) * t), (byte)(x.g + (y.g - x.g) * t), (byte)(x.b + (y.b - x.b) * t), (byte)(x.a + (y.a - x.a) * t));
+		}
+		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+		public static implicit operator Color32(Color c)
+		{
+			return new Color32((byte)Math.Round(Mathf.Clamp01(c.r) * 255), (byte)Math.Round(Mathf.Clamp01(c.g) * 255), (byte)Math.Round(Mathf.Clamp01(c.b) * 255), (byte)Math.Round(Mathf.Clamp01(c.a) * 255));
+		}
+	}
+
+	/// <summary>Unity's Random on one seedable generator.</summary>
+	public static class Random
+	{
+		static int seedValue = Environment.TickCount;
+		static System.Random rng = new System.Random(seedValue);
+		public static void InitState(int seed) { seedValue = seed; rng = new System.Random(seed); }
+		public static int seed { get { return seedValue; } set { InitState(value); } }
+		public static float value { get { return (float)rng.NextDouble(); } }
+		public static float Range(float min, float max) { return min + (max - min) * value; }
+		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+		public static Vector3 insideUnitSphere
+		{
+			get
+			{
+				Vector3 p;
+				do p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (p.sqrMagnitude > 1f);
+				return p;
+			}
+		}
+	}
+
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+	}
+
+	/// <summary>A curve through its keys, Hermite between them and flat outside them.</summary>
+	[Serializable]
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public float Evaluate(float t)
+		{
+			if (keys == null || keys.Length == 0) return 0f;
+			if (t <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+			{
+				Keyframe a = keys[i - 1], b = keys[i];
+				if (t > b.time) continue;
+				float d = b.time - a.time, u = d > 0 ? (t - a.time) / d : 1f, u2 = u * u, u3 = u2 * u;
+				return (2 * u3 - 3 * u2 + 1) * a.value + (u3 - 2 * u2 + u) * d * a.outTangent + (-2 * u3 + 3 * u2) * b.value + (u3 - u2) * d * b.inTangent;
+			}
+			return keys[keys.Length - 1].value;
+		}
 	}
 }

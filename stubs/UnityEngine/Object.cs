@@ -70,7 +70,7 @@ namespace UnityEngine
 		Transform tf;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) { this.name = name; Engine.Register(this); tf = AddComponent<Transform>(); }
+		public GameObject(string name) { this.name = name; Engine.Register(this); AddComponent<Transform>(); }
 		public GameObject(string name, params Type[] types) : this(name) { foreach (Type t in types) AddComponent(t); }
 
 		public Transform transform { get { return tf; } }
@@ -94,8 +94,15 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
+			if (tf != null && type.IsInstanceOfType(tf)) return tf;
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
+			if (c is Transform)
+			{
+				// A RectTransform takes the place of the Transform, as in Unity.
+				if (tf != null) { tf.MoveTo((Transform)c); components.Remove(tf); tf.destroyed = true; }
+				tf = (Transform)c;
+			}
 			components.Add(c);
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })

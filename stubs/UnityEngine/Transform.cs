@@ -39,6 +39,15 @@ namespace UnityEngine
 			if (worldPositionStays) { position = pos; rotation = rot; localScl = DivScale(scl, p != null ? p.lossyScale : Vector3.one); }
 			if (was != gameObject.activeInHierarchy) Engine.HierarchyActiveChanged(gameObject, !was);
 		}
+		/// <summary>Hands this transform's place in the hierarchy and its local values to t.</summary>
+		internal void MoveTo(Transform t)
+		{
+			t.parentTf = parentTf;
+			if (parentTf != null) parentTf.children[parentTf.children.IndexOf(this)] = t;
+			foreach (Transform c in children) { c.parentTf = t; t.children.Add(c); }
+			children.Clear();
+			t.localPos = localPos; t.localRot = localRot; t.localScl = localScl;
+		}
 		static Vector3 DivScale(Vector3 a, Vector3 b) { return new Vector3(b.x != 0 ? a.x / b.x : a.x, b.y != 0 ? a.y / b.y : a.y, b.z != 0 ? a.z / b.z : a.z); }
 
 		public Transform Find(string path)

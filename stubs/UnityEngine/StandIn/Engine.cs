@@ -428,6 +428,7 @@ namespace UnityEngine.StandIn
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
 			GameObject g = new GameObject(src.name);
+			if (src.transform.GetType() != typeof(Transform)) g.AddComponent(src.transform.GetType());
 			map[src] = g;
 			map[src.transform] = g.transform;
 			g.tag = src.tag; g.layer = src.layer;
