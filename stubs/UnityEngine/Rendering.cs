@@ -83,7 +83,20 @@ namespace UnityEngine
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		/// <summary>True when it is on and its position is in the view of an enabled camera.</summary>
+		public bool isVisible
+		{
+			get
+			{
+				if (!enabled || !gameObject.activeInHierarchy) return false;
+				foreach (Camera c in Object.FindObjectsOfType<Camera>())
+				{
+					Vector3 v = c.WorldToViewportPoint(transform.position);
+					if (v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1) return true;
+				}
+				return false;
+			}
+		}
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
 		public bool receiveShadows { get; set; } = true;
@@ -189,7 +202,6 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 		float Elapsed { get { return Time.unscaledTime - startedAt; } }
 		public bool isPlaying { get { return playing && clip != null && (loop || Elapsed < clip.length); } }
-		public float time { get { return isPlaying && clip.length > 0 ? Elapsed % clip.length : 0f; } }
 		public void Play() { playing = true; startedAt = Time.unscaledTime; }
 		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip clip) { }
@@ -266,7 +278,7 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceName { get { return Environment.MachineName; } }
-		public static string deviceModel { get { return "PC"; } }
+		public static string deviceModel { get { return Environment.OSVersion.Platform + " " + System.Runtime.InteropServices.RuntimeInformation.OSArchitecture; } }
 	}
 
 	/// <summary>Immediate-mode GUI: draws nothing.</summary>

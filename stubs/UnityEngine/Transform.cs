@@ -10,7 +10,7 @@ namespace UnityEngine
 
 	public class Transform : Component, IEnumerable
 	{
-		Transform parentTf;
+		[System.NonSerialized] Transform parentTf;
 		internal readonly List<Transform> children = new List<Transform>();
 		Vector3 localPos = Vector3.zero, localScl = Vector3.one;
 		Quaternion localRot = Quaternion.identity;

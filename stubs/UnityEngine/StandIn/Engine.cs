@@ -417,6 +417,12 @@ namespace UnityEngine.StandIn
 					if (pair.Key is Component) ObjectCopier.CopyFields(pair.Key, pair.Value, map);
 				copy.name = srcGo.name + "(Clone)";
 				if (parent != null) copy.transform.SetParent(parent, false);
+				else if (srcGo.transform.parent != null)
+				{
+					copy.transform.position = srcGo.transform.position;
+					copy.transform.rotation = srcGo.transform.rotation;
+					copy.transform.localScale = srcGo.transform.lossyScale;
+				}
 				if (position.HasValue) copy.transform.position = position.Value;
 				if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			}

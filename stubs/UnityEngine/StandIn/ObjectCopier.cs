@@ -71,8 +71,9 @@ namespace UnityEngine.StandIn
 			{
 				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				map[v] = copy;
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsInitOnly || t.Assembly == stubs) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
+				for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
+					foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsInitOnly || bt.Assembly == stubs) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
 				map.Remove(v);
 				return copy;
 			}
