@@ -1,12 +1,16 @@
 // Stand-in for Unity's math value types (UnityEngine): plain C# versions of the members the game
-// calls, Random (seedable) and AnimationCurve.
+// calls, Random (seedable) and AnimationCurve. The vectors and Color serialize as their fields
+// alone (as Unity's Json.NET converters write them), so the game's JSON files can hold them.
 using System;
+using System.Runtime.Serialization;
 
 namespace UnityEngine
 {
+	[DataContract]
 	public struct Vector2
 	{
-		public float x, y;
+		[DataMember] public float x;
+		[DataMember] public float y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static Vector2 one { get { return new Vector2(1, 1); } }
@@ -39,9 +43,12 @@ namespace UnityEngine
 		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
+	[DataContract]
 	public struct Vector3
 	{
-		public float x, y, z;
+		[DataMember] public float x;
+		[DataMember] public float y;
+		[DataMember] public float z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3(float x, float y) { this.x = x; this.y = y; this.z = 0; }
 		public float this[int i]
@@ -99,15 +106,23 @@ namespace UnityEngine
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
+	[DataContract]
 	public struct Vector4
 	{
-		public float x, y, z, w;
+		[DataMember] public float x;
+		[DataMember] public float y;
+		[DataMember] public float z;
+		[DataMember] public float w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 	}
 
+	[DataContract]
 	public struct Quaternion
 	{
-		public float x, y, z, w;
+		[DataMember] public float x;
+		[DataMember] public float y;
+		[DataMember] public float z;
+		[DataMember] public float w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
@@ -249,9 +264,13 @@ namespace UnityEngine
 		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1e-44f * 8); }
 	}
 
+	[DataContract]
 	public struct Color
 	{
-		public float r, g, b, a;
+		[DataMember] public float r;
+		[DataMember] public float g;
+		[DataMember] public float b;
+		[DataMember] public float a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
