@@ -8,7 +8,7 @@ namespace Host
 	public static partial class Prefabs
 	{
 		[Prefab("InputManager/Rewired Input Manager")]
-		static GameObject RewiredInputManager()
+		public static GameObject RewiredInputManager()
 		{
 			GameObject g = new GameObject("Rewired Input Manager");
 			g.AddComponent<Rewired.InputManager>().dontDestroyOnLoad = true;

@@ -99,11 +99,14 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
+		/// <summary>A scene load takes this long (real time) before it may activate.</summary>
+		internal const float LoadTime = 0.5f;
 		internal string scene;
+		internal float startTime;
 		internal bool loaded;
 		public bool allowSceneActivation { get; set; } = true;
 		public bool isDone { get { return scene == null || loaded; } }
-		public float progress { get { return isDone ? 1f : (allowSceneActivation ? 0.5f : 0.9f); } }
+		public float progress { get { return isDone ? 1f : Mathf.Min(0.9f, 0.9f * (Time.realtimeSinceStartup - startTime) / LoadTime); } }
 		public int priority { get; set; }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement: a scene is a builder the start registers by name;
-// loading happens at the end of the frame, as in Unity.
+// loading happens at the end of the frame, as in Unity; an async load takes half a second.
 using System;
 using UnityEngine.StandIn;
 

@@ -326,7 +326,7 @@ namespace UnityEngine.StandIn
 		// ---- scenes ----
 		static readonly List<AsyncOperation> sceneLoads = new List<AsyncOperation>();
 		internal static void RequestScene(string name) { pendingScene = name; }
-		internal static void AddSceneLoad(AsyncOperation op) { sceneLoads.Add(op); }
+		internal static void AddSceneLoad(AsyncOperation op) { op.startTime = Time.realtimeSinceStartup; sceneLoads.Add(op); }
 		public static int SceneCount { get { return sceneOrder.Count; } }
 
 		/// <summary>Destroys what is not kept, runs the scene's builder and wakes what it made.</summary>
@@ -396,7 +396,7 @@ namespace UnityEngine.StandIn
 			RunDestroys();
 			frameCount++;
 			foreach (AsyncOperation op in sceneLoads.ToArray())
-				if (op.allowSceneActivation) { sceneLoads.Remove(op); op.loaded = true; pendingScene = op.scene; }
+				if (op.allowSceneActivation && Time.realtimeSinceStartup - op.startTime >= AsyncOperation.LoadTime - 1e-4f) { sceneLoads.Remove(op); op.loaded = true; pendingScene = op.scene; }
 			if (pendingScene != null) LoadSceneNow(pendingScene);
 		}
 

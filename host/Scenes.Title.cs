@@ -1,0 +1,110 @@
+// The boot scene and the title (MainMenu2), and the options menu that the title and the stages hold.
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+using static Host.Make;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>The first scene: gameStartup, and what lives for the whole run.</summary>
+		[Scene(Program.BootScene)]
+		static void Boot()
+		{
+			Obj("gameStartup").With<gameStartup>();
+			Prefabs.RewiredInputManager();
+			GameObject steam = Obj("SteamManager");
+			steam.With<uniqueObject>();
+			steam.With<SteamStatsAndAchievements>();
+			GameObject music = Obj("music");
+			music.With<AudioSource>(a => { a.clip = Resources.Load<AudioClip>("Music/title"); a.loop = true; });
+			music.With<musicControl>();
+		}
+
+		[Scene("MainMenu2")]
+		static void MainMenu2()
+		{
+			MainCamera();
+			GameObject root = UIRoot();
+			titleScreen title = Obj("titleScreen").With<titleScreen>();
+			GameObject menu = Obj("menuPanel", root);
+			title.menuPanel = menu;
+			title.startFocus = Button("btnNewGame", menu, title, "startGame");
+			title.lblContinue = Button("btnContinue", menu, title, "continueGame");
+			Button("btnOptions", menu, title, "optionsShow");
+			title.lblQuitGame = Button("btnQuit", menu, title, "quitGame");
+			title.lblVersion = Label("lblVersion", root).gameObject;
+			title.loadingPanel = Label("loadingPanel", root, "Loading", false).gameObject;
+			title.optionsPanel = OptionsMenu("optionsPanel", root, title, "optionsHide").gameObject;
+			title.optionsPanel.SetActive(false);
+		}
+
+		/// <summary>
+		/// The options menu (menuScript) with its widgets. Its close button calls closeTarget's
+		/// closeMethod where the scene wires one; a stage wires its own in code.
+		/// </summary>
+		public static menuScript OptionsMenu(string name, GameObject parent, MonoBehaviour closeTarget, string closeMethod)
+		{
+			GameObject menu = Obj(name, parent);
+			menuScript options = menu.With<menuScript>();
+			options.menu = menu;
+			options.debugObjects = new GameObject[0];
+			GameObject main = Obj("mainPanel", menu);
+			options.musicVolSlider = Slider("musicVolume", main, options);
+			options.soundVolSlider = Slider("soundVolume", main, options);
+			options.graphicQuality = Popup("graphicQuality", main, "Very Low", "Low", "Medium", "High", "Very High", "Ultra");
+			options.textureQuality = Popup("textureQuality", main, "Low", "Medium", "High");
+			options.popResolution = Popup("popResolution", main);
+			options.popFPS = Popup("popFPS", main, "30", "60", "120");
+			options.popLanguage = Popup("popLanguage", main, "English", "Chinese (Traditional)", "Chinese (Simplified)", "Japanese");
+			UIPopupList languages = options.popLanguage.GetComponent<UIPopupList>();
+			// The popup hands its choice to the localization manager, as the scene's language setter does.
+			EventDelegate.Add(languages.onChange, () => LocalizationManager.CurrentLanguage = languages.value);
+			options.joyMode = Obj("joyMode", main);
+			options.joyMode.With<UIToggle>();
+			options.chkShowDamage = Toggle("chkShowDamage", main);
+			Button("GraphicSettingButton", main, options, "ShowGraphicAdvance");
+			Button("btnApply", main, options, "saveSetting");
+			Button("btnRestoreDefault", main, options, "deleteSetting");
+			options.btnKeyConfig = Button("btnKeyConfig", main, options, "OpenKeyConfig");
+			Button("btnClose", main, closeTarget, closeMethod);
+			GameObject graphics = Obj("GraphicSetting", menu, false);
+			Toggle("chkBloom", graphics);
+			Toggle("chkAO", graphics);
+			Toggle("chkFxPro", graphics);
+			options.showFPS = Toggle("chkShowFPS", graphics);
+			Button("btnBack", graphics, options, "HideGraphicAdvance");
+			GameObject mapperObj = Obj("ControlMapper", null, false);
+			Rewired.UI.ControlMapper.ControlMapper mapper = mapperObj.With<Rewired.UI.ControlMapper.ControlMapper>();
+			Obj("btnClose", mapperObj).With<Button>().onClick.AddListener(() => mapper.Close(true));
+			options.controlMapper = mapper;
+			return options;
+		}
+
+		static GameObject Slider(string name, GameObject parent, menuScript options)
+		{
+			GameObject g = Obj(name, parent);
+			g.AddComponent<BoxCollider>();
+			g.With<UISlider>().onChange.Add(new EventDelegate(options, "OnSliderValueChange"));
+			return g;
+		}
+
+		static GameObject Toggle(string name, GameObject parent)
+		{
+			GameObject g = Obj(name, parent);
+			g.AddComponent<BoxCollider>();
+			g.With<UIToggle>();
+			return g;
+		}
+
+		static GameObject Popup(string name, GameObject parent, params string[] items)
+		{
+			GameObject g = Obj(name, parent);
+			g.AddComponent<BoxCollider>();
+			UIPopupList popup = g.With<UIPopupList>();
+			foreach (string item in items) popup.AddItem(item);
+			return g;
+		}
+	}
+}
