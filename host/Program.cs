@@ -66,6 +66,7 @@ namespace Host
 					Frames(int.Parse(w[3]));
 					break;
 				case "click": Click(string.Join(" ", w.Skip(1))); break;
+				case "set": Set(string.Join(" ", w.Skip(1).Take(w.Length - 2)), w[w.Length - 1]); break;
 				case "dump": Dump(); break;
 				default: Console.Error.WriteLine("unknown verb: " + w[0]); break;
 			}
@@ -77,6 +78,15 @@ namespace Host
 			if (target == null || !target.activeInHierarchy) { Console.WriteLine("click: no active object at " + path); return; }
 			Console.WriteLine("click: " + path);
 			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		static void Set(string path, string value)
+		{
+			GameObject target = Engine.FindPath(path);
+			ISettable widget = target != null && target.activeInHierarchy ? target.GetComponent<ISettable>() : null;
+			if (widget == null) { Console.WriteLine("set: no active widget at " + path); return; }
+			Console.WriteLine("set: " + path + " " + value);
+			widget.Set(value);
 		}
 
 		static void Dump()

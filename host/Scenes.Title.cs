@@ -50,7 +50,7 @@ namespace Host
 			menuScript options = menu.With<menuScript>();
 			options.menu = menu;
 			options.debugObjects = new GameObject[0];
-			GameObject main = Obj("mainPanel", menu);
+			GameObject main = options.mainPanel = Obj("mainPanel", menu);
 			options.musicVolSlider = Slider("musicVolume", main, options);
 			options.soundVolSlider = Slider("soundVolume", main, options);
 			options.graphicQuality = Popup("graphicQuality", main, "Very Low", "Low", "Medium", "High", "Very High", "Ultra");
@@ -64,12 +64,12 @@ namespace Host
 			options.joyMode = Obj("joyMode", main);
 			options.joyMode.With<UIToggle>();
 			options.chkShowDamage = Toggle("chkShowDamage", main);
-			Button("GraphicSettingButton", main, options, "ShowGraphicAdvance");
+			options.advanceGraphicBtn = Button("GraphicSettingButton", main, options, "ShowGraphicAdvance");
 			Button("btnApply", main, options, "saveSetting");
 			Button("btnRestoreDefault", main, options, "deleteSetting");
 			options.btnKeyConfig = Button("btnKeyConfig", main, options, "OpenKeyConfig");
 			Button("btnClose", main, closeTarget, closeMethod);
-			GameObject graphics = Obj("GraphicSetting", menu, false);
+			GameObject graphics = options.advanceGraphicQuality = Obj("GraphicSetting", menu, false);
 			Toggle("chkBloom", graphics);
 			Toggle("chkAO", graphics);
 			Toggle("chkFxPro", graphics);

@@ -32,7 +32,7 @@ namespace FileHandler
 			// The file name and path must be set here, before any load or save reads filePath or
 			// OpenFileName.
 			OpenFileName = "basicSettings";
-			SetFilePath( SaveFilePath.DataPath );
+			SetFilePath( SaveFilePath.persistentDataPath );
 			Debug.Log("setting files: "+filePath+OpenFileName);
 		}
 	

@@ -106,7 +106,7 @@ public class UIToggle : MonoBehaviour, IDescribed
 	public string Describe() { return state ? "on" : "off"; }
 }
 
-public class UISlider : MonoBehaviour, IDescribed
+public class UISlider : MonoBehaviour, IDescribed, ISettable
 {
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	float current = 1f;
@@ -124,6 +124,8 @@ public class UISlider : MonoBehaviour, IDescribed
 	}
 
 	public string Describe() { return current.ToString("0.###", CultureInfo.InvariantCulture); }
+	/// <summary>A player dragging the thumb to a value.</summary>
+	public void Set(string v) { value = float.Parse(v, CultureInfo.InvariantCulture); }
 }
 
 public class UIPopupList : MonoBehaviour, IDescribed
