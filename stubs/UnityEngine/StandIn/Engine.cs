@@ -1,7 +1,8 @@
 // Stand-in for Unity's player loop: it is not Unity, only what lets the game's scripts run.
 // Keeps the live objects, sends the MonoBehaviour messages by name, runs coroutines and
 // Invoke, copies objects for Instantiate, destroys at frame end, loads scenes through builders
-// registered by name and builds prefabs for Resources.Load. One frame is 1/60 s.
+// registered by name and builds prefabs for Resources.Load. One frame is 1/60 s; OnGUI is sent
+// once a frame, after LateUpdate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -392,6 +393,7 @@ namespace UnityEngine.StandIn
 			RunInvokes();
 			RunCoroutines(Coroutine.Phase.Update);
 			Broadcast("LateUpdate");
+			Broadcast("OnGUI");
 			RunCoroutines(Coroutine.Phase.EndOfFrame);
 			RunDestroys();
 			frameCount++;
