@@ -68,6 +68,8 @@ namespace Host
 				case "click": Click(string.Join(" ", w.Skip(1))); break;
 				case "set": Set(string.Join(" ", w.Skip(1).Take(w.Length - 2)), w[w.Length - 1]); break;
 				case "dump": Dump(); break;
+				case "connect": Rewired.StandIn.Devices.ConnectJoystick(int.Parse(w[1])); break;
+				case "disconnect": Rewired.StandIn.Devices.DisconnectJoystick(int.Parse(w[1])); break;
 				default: Console.Error.WriteLine("unknown verb: " + w[0]); break;
 			}
 		}

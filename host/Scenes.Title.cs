@@ -17,6 +17,11 @@ namespace Host
 			GameObject steam = Obj("SteamManager");
 			steam.With<uniqueObject>();
 			steam.With<SteamStatsAndAchievements>();
+		}
+
+		/// <summary>The title music; musicControl keeps the first one for the run and drops later copies.</summary>
+		static void Music()
+		{
 			GameObject music = Obj("music");
 			music.With<AudioSource>(a => { a.clip = Resources.Load<AudioClip>("Music/title"); a.loop = true; });
 			music.With<musicControl>();
@@ -26,6 +31,7 @@ namespace Host
 		static void MainMenu2()
 		{
 			MainCamera();
+			Music();
 			GameObject root = UIRoot();
 			titleScreen title = Obj("titleScreen").With<titleScreen>();
 			GameObject menu = Obj("menuPanel", root);
