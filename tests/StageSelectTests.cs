@@ -6,19 +6,11 @@ namespace Game.Tests
 {
 	public class StageSelectTests
 	{
-		/// <summary>Character data the stage select would create from the character prefabs; written
-		/// ahead until those prefabs are built (then drop it and check the files are created).</summary>
-		static void CharacterData(Start start)
-		{
-			foreach (string name in new[] { "Monk", "Swordsman" }) File.WriteAllText(start.DataFile(name + ".json"), "{}");
-		}
-
 		[Fact]
 		public void FirstStageLoadsThroughTheLoadingScreen()
 		{
 			using (Start start = new Start())
 			{
-				CharacterData(start);
 				string output = start.Run(CharSelectTests.TwoPlayersStart.Concat(new[] {
 					"axis UIHorizontal 1 1 system", "frames 12", "press UISubmit system", "frames 50", "dump", "frames 40" }).ToArray());
 				int loading = output.IndexOf("scene: Loading");
@@ -29,6 +21,8 @@ namespace Game.Tests
 				Assert.Contains("\"selectedStage\": \"Stage1-1\"", cache);
 				Assert.Contains("\"stageDataFile\": \"Stage1-1\"", cache);
 				Assert.Contains("\"isNewGame\": true", cache);
+				Assert.Contains("\"level\":10,", File.ReadAllText(start.DataFile("Monk.json")));
+				Assert.True(File.Exists(start.DataFile("Swordsman.json")));
 				string save = File.ReadAllText(start.DataFile("save"));
 				Assert.Matches("\"Stage 1\": \\{\\s*\"stageName\": \"Stage 1\",\\s*\"isEnable\": true", save);
 				Assert.Matches("\"Stage 2\": \\{\\s*\"stageName\": \"Stage 2\",\\s*\"isEnable\": false", save);
@@ -40,7 +34,6 @@ namespace Game.Tests
 		{
 			using (Start start = new Start())
 			{
-				CharacterData(start);
 				string output = start.Run(CharSelectTests.TwoPlayersStart.Concat(new[] {
 					"axis UIHorizontal 1 1 system", "frames 12", "axis UIHorizontal 1 1 system", "frames 12",
 					"press UISubmit system", "frames 60", "dump", "press UICancel system", "frames 5" }).ToArray());
