@@ -1,9 +1,9 @@
 // The playable characters (myPrefabs/Swordsman, Monk, Dwarf), the player controller and the
 // player light, as their prefab files hold them. A fighter is built by Fighter(), which the enemy
-// prefabs use too: tagged and on its layer, a Rigidbody, and the Sprite Factory sprite whose named
-// colliders are children ("body" the solid body, "hit" where it is struck, "fallingBody" its
-// feet, and one per attack, on while the animation of that attack plays) and whose locators are
-// child transforms. The sprite's held poses loop; every other animation plays once.
+// prefabs use too: tagged and on its layer, a Rigidbody, a MeshRenderer and the Sprite Factory
+// sprite, whose named colliders are children ("body" the solid body, "hit" where it is struck,
+// "fallingBody" its feet, and one per attack, on while the animation of that attack plays) and
+// whose locators are child transforms. The sprite's held poses loop; other animations play once.
 using System.Collections.Generic;
 using CharController;
 using SpriteFactory;
@@ -58,6 +58,7 @@ namespace Host
 			g.tag = tag;
 			g.layer = LayerMask.NameToLayer(layer);
 			g.With<Rigidbody>(r => r.freezeRotation = true);
+			g.With<MeshRenderer>();
 			SpriteFactory.Sprite sprite = g.With<SpriteFactory.Sprite>();
 			foreach (string pose in HeldPoses) sprite.animations.Add(new SpriteFactory.Sprite.Clip { name = pose, loop = true });
 			SpriteBox(g, "body", 0, 0, 0.8f, 2f, false);
@@ -76,8 +77,9 @@ namespace Host
 		static void SpriteBox(GameObject fighter, string name, float x, float y, float w, float h, bool trigger, params string[] animations)
 		{
 			GameObject g = Obj(name, fighter);
+			g.layer = fighter.layer;
 			g.transform.localPosition = new Vector3(x, y, 0);
-			g.With<BoxCollider>(b => { b.size = new Vector3(w, h, 0.6f); b.isTrigger = trigger; });
+			g.With<BoxCollider>(b => { b.size = new Vector3(w, h, 1.2f); b.isTrigger = trigger; });
 			g.With<SpriteCollider>(c => c.animations = animations);
 		}
 

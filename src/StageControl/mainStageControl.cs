@@ -3340,6 +3340,9 @@ namespace StageControl
         /// </summary>
         public IEnumerator spawnEnemy(List<spawnData> datas, bool isAllies = false, bool targetChecking = false, GameObject spawnPt = null)
         {
+        // A frame passes first, so the caller has stored the handle before the end of this
+        // coroutine clears it, even when there is nothing to spawn.
+        yield return null;
         if (currentSection != null && !_stageClear)
         {
             // This checks the current section's spawn list, not datas. A section with no spawn

@@ -392,6 +392,7 @@ namespace UnityEngine.StandIn
 			RunInvokes();
 			RunCoroutines(Coroutine.Phase.Update);
 			Broadcast("LateUpdate");
+			Broadcast("OnGUI");
 			RunCoroutines(Coroutine.Phase.EndOfFrame);
 			RunDestroys();
 			frameCount++;

@@ -1,0 +1,150 @@
+// The prefabs a stage instantiates: its UI root (UI/UI Root) with the menus, status bars and
+// labels the stage controller finds by name, the title card (UI/StageTitle), a player's item
+// menu (UI/ItemSelectGUI) and charge bar (UI/chargeBar), and the enemies the stage data spawns.
+using StageControl;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using static Host.Make;
+
+namespace Host
+{
+	public static partial class Prefabs
+	{
+		[Prefab("myPrefabs/soldier1")]
+		static GameObject Soldier1()
+		{
+			GameObject g = Fighter("soldier1", "enemy", "enemies", new[] { "attack1", "attack2" });
+			soldier1AI ai = g.With<soldier1AI>();
+			ai.spAttackRangeBoxs = new System.Collections.Generic.List<GameObject>();
+			Sounds(ai, 4);
+			return g;
+		}
+
+		/// <summary>The stage's UI: what mainStageControl.Start finds by name and wires in code.</summary>
+		[Prefab("UI/UI Root")]
+		static GameObject StageUIRoot()
+		{
+			GameObject root = UIRoot();
+			Label("SaveProgress", root, "Saving");
+			GameObject pause = Obj("pauseMenu", root);
+			foreach (string b in new[] { "btnResume", "btnRestart", "btnOptions", "btnQuit", "btnEndGame" }) Button(b, pause, null, null);
+			menuScript options = Scenes.OptionsMenu("optionsMenu", root, null, null);
+			options.controlMapper.transform.SetParent(root.transform, false);
+			ClearMenu(root);
+			GameObject box = Obj("MessageBox", root);
+			box.With<UIMessageBox>();
+			Button("btnYes", box, null, null);
+			Button("btnNo", box, null, null);
+			for (int i = 0; i < 3; i++)
+			{
+				StatusBar("statusBar" + i, root);
+				Obj("lblHitCount", Label("lblHits" + i, root, "HITS").gameObject).With<TextMeshProUGUI>();
+			}
+			Label("Label", Bar("bossHP", root));
+			GameObject top = Obj("dialogueTop", root);
+			Label("Label", top);
+			Obj("TMPLabel", top).With<TextMeshPro>();
+			GameObject bottom = Obj("dialogueBottom", root);
+			bottom.With<storyDialogue>();
+			Label("Label", bottom);
+			Obj("char_img1", bottom).With<UITexture>();
+			Obj("char_img2", bottom).With<UITexture>();
+			GameObject damage = Label("lblDamage", root).gameObject;
+			damage.With<TweenPosition>();
+			damage.With<TweenScale>();
+			Label("lblGO", root).gameObject.With<blinkLabel>();
+			Button("showMenu", root, null, null);
+			Label("lblFPS", root);
+			return root;
+		}
+
+		/// <summary>The end-of-stage panel: clear and fail labels, the score board template and its root, the next button.</summary>
+		static void ClearMenu(GameObject root)
+		{
+			GameObject menu = Obj("clearMenu", root);
+			menu.With<UIWidget>();
+			menu.With<StageEndMenu>();
+			Label("value", Label("lblClearTime", Label("lblClear", menu, "Stage Clear").gameObject).gameObject);
+			Label("lblFail", menu, "Stage Failed");
+			GameObject board = Obj("ScoreBoard", menu);
+			board.With<UIWidget>();
+			board.With<scoreboardPanel>();
+			Label("lblName", board);
+			foreach (string l in new[] { "lblKOs", "lblHP", "lblMaxCombo" }) Label("value", Label(l, board, l.Substring(3)).gameObject);
+			Obj("ScoreBoardRoot", menu).With<UIPanel>();
+			Button("btnNext", Obj("Panel", menu), null, null);
+		}
+
+		/// <summary>A player's status bar: HP, SP and EP bars, lives, name and the selected item.</summary>
+		static void StatusBar(string name, GameObject root)
+		{
+			GameObject bar = Obj(name, root);
+			bar.With<statusPanel>();
+			Bar("hpBar", bar);
+			Bar("spBar", bar);
+			Bar("epBar", bar);
+			Label("lblLP", bar);
+			Label("lblCharacterName", bar);
+			GameObject item = Obj("selectedItem", bar);
+			item.With<UITexture>();
+			Label("lblqty", item);
+		}
+
+		/// <summary>An energy bar: its slider is itself, with the trailing damage slider and the foreground under it.</summary>
+		static GameObject Bar(string name, GameObject parent)
+		{
+			GameObject bar = Obj(name, parent);
+			bar.With<UISlider>();
+			bar.With<energyBarInfo>(e => e.targetHP = bar);
+			Obj("dmg", bar).With<UISlider>();
+			Obj("Foreground", bar).With<UISprite>();
+			return bar;
+		}
+
+		[Prefab("UI/StageTitle")]
+		static GameObject StageTitle()
+		{
+			GameObject g = Obj("StageTitle");
+			Obj("Title1", Obj("PanelTop", g)).With<TextFx.TextFxTextMeshProUGUI>();
+			GameObject title2 = Obj("Title2", Obj("PanelBottom", g));
+			title2.With<TextFx.TextFxTextMeshProUGUI>();
+			title2.With<AudioSource>(a => a.clip = Resources.Load<AudioClip>("Sound/stageTitle"));
+			return g;
+		}
+
+		/// <summary>A player's item menu: four slots with their counts, the selection frame and the item description.</summary>
+		[Prefab("UI/ItemSelectGUI")]
+		static GameObject ItemSelectGUI()
+		{
+			GameObject g = Obj("ItemSelectGUI");
+			itemSelectGUI gui = g.With<itemSelectGUI>();
+			GameObject canvas = Obj("Canvas", g);
+			GameObject description = Obj("itemDescription", canvas);
+			Obj("title", description).With<Text>();
+			Obj("description", description).With<Text>();
+			Obj("leftAnchor", canvas);
+			Obj("rightAnchor", canvas);
+			gui.playerInventory = new CharController.Inventory { itemsList = new System.Collections.Generic.List<CharController.ItemInfo>() };
+			gui.inventoryRef = new System.Collections.Generic.List<GameObject>();
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject slot = Obj("item" + i, canvas);
+				slot.With<Image>();
+				Obj("qty", slot).With<TextMeshProUGUI>();
+				gui.inventoryRef.Add(slot);
+			}
+			gui.selectedSprite = Obj("selected", canvas);
+			gui.selectedSprite.With<Image>();
+			return g;
+		}
+
+		[Prefab("UI/chargeBar")]
+		static GameObject ChargeBar()
+		{
+			GameObject g = Obj("chargeBar");
+			Obj("Slider", g).With<Slider>();
+			return g;
+		}
+	}
+}
