@@ -55,7 +55,7 @@ namespace Host
 			foreach (string layer in new[] { "enemies", "allies", "boss" })
 				Physics.IgnoreLayerCollision(LayerMask.NameToLayer("playerObject"), LayerMask.NameToLayer(layer));
 			float length = floorTo - floorFrom, middle = (floorFrom + floorTo) / 2;
-			Solid("floor", middle, -0.5f, 0f, length, 1f, 10f).tag = "floor";
+			Solid("floor", middle, -0.5f, 0f, length, 1f, 20f).tag = "floor";
 			PlayerWall(Solid("wallBack", middle, 2f, 3.5f, length, 6f, 1f));
 			PlayerWall(Solid("wallFront", middle, 2f, -3.5f, length, 6f, 1f));
 			Obj("playerStartPoint").At(floorFrom + 12f, 1.05f, 0f);
