@@ -56,7 +56,6 @@ namespace Host
 			GameObject g = Obj(name);
 			g.tag = "MainCamera";
 			g.AddComponent<Camera>();
-			g.AddComponent<AudioListener>();
 			return g;
 		}
 

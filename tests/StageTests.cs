@@ -16,7 +16,7 @@ namespace Game.Tests
 		{
 			Start start = new Start();
 			File.WriteAllText(start.DataFile("cache"), "{\"selectedStage\":\"Stage1-1\",\"stageDataFile\":\"Stage1-1\",\"selectedCharacter\":\"Swordsman\",\"isNewGame\":true}");
-			File.WriteAllText(start.DataFile("save"), "{\"StageRecordInfo\":{\"Stage1-1\":{}}}");
+			File.WriteAllText(start.DataFile("save"), "{\"StageRecordInfo\":{\"Stage 1\":{}}}");
 			File.WriteAllText(start.DataFile("Swordsman.json"), "{\"level\":10}");
 			return start;
 		}
@@ -44,7 +44,7 @@ namespace Game.Tests
 				string output = start.Run(script.ToArray());
 
 				string[] dumps = Dumps(output);
-				Assert.Contains("Title1 [TextFxTextMeshProUGUI \"Stage1-1\"]", dumps[0]);
+				Assert.Contains("Title1 [TextFxTextMeshProUGUI \"Stage 1\"]", dumps[0]);
 				foreach (string enemy in new[] { "soldier10", "soldier11", "soldier12" })
 				{
 					Assert.Contains(enemy + " init complete.", output);
@@ -53,7 +53,7 @@ namespace Game.Tests
 				Assert.True(output.IndexOf("Set Right edge.") > output.IndexOf("soldier12 init complete."), output);
 				Assert.Contains("lblClear [UILabel \"Stage Clear\"]", dumps[1]);
 				Assert.DoesNotContain("Error:", output);
-				JToken record = JObject.Parse(File.ReadAllText(start.DataFile("save")))["StageRecordInfo"]["Stage1-1"];
+				JToken record = JObject.Parse(File.ReadAllText(start.DataFile("save")))["StageRecordInfo"]["Stage 1"];
 				Assert.True((bool)record["isClear"], output);
 				Assert.True((float)record["clearTime"] > 0f);
 			}

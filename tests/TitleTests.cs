@@ -15,5 +15,18 @@ namespace Game.Tests
 				Assert.Contains("scene: SelectCharacter2", output);
 			}
 		}
+
+		[Fact]
+		public void ContinueResumesTheCachedStageThroughLoading()
+		{
+			using (Start start = new Start())
+			{
+				System.IO.File.WriteAllText(start.DataFile("cache"), "{\"selectedStage\":\"Stage1-1\",\"stageDataFile\":\"Stage1-1\",\"selectedCharacter\":\"Monk\"}");
+				System.IO.File.WriteAllText(start.DataFile("save"), "{\"StageRecordInfo\":{\"Stage 1\":{}}}");
+				string output = start.Run("frames 30", "click UI Root/menuPanel/btnContinue", "frames 60");
+				int loading = output.IndexOf("scene: Loading");
+				Assert.True(loading > 0 && output.IndexOf("scene: Stage1-1") > loading, output);
+			}
+		}
 	}
 }

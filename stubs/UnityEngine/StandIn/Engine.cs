@@ -286,6 +286,19 @@ namespace UnityEngine.StandIn
 		// ---- destroy ----
 		internal static void ScheduleDestroy(Object o, float delay) { toDestroy.Add(new KeyValuePair<Object, float>(o, Time.time + delay)); }
 
+		/// <summary>True when the component or an object above it is to be destroyed this frame: Unity skips its Start.</summary>
+		static bool DestroyPending(Component c)
+		{
+			foreach (KeyValuePair<Object, float> d in toDestroy)
+			{
+				if (d.Value > Time.time + 1e-5f) continue;
+				if (d.Key == (Object)c) return true;
+				GameObject g = d.Key as GameObject;
+				if (g != null && c.transform.IsChildOf(g.transform)) return true;
+			}
+			return false;
+		}
+
 		internal static void DestroyNow(Object o)
 		{
 			if (o.destroyed) return;
@@ -352,6 +365,7 @@ namespace UnityEngine.StandIn
 			{
 				if (!m.IsAlive) { toStart.Remove(m); continue; }
 				if (m.started || !m.enabled || !m.go.activeInHierarchy) continue;
+				if (DestroyPending(m)) { toStart.Remove(m); continue; }
 				m.started = true;
 				toStart.Remove(m);
 				Send(m, "Start", null, false);
