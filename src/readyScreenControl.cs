@@ -60,7 +60,7 @@ public class readyScreenControl : MonoBehaviour
                 default:
                     break;
             }
-            if (selected != string.Empty)
+            if (selected != string.Empty && selected != null)
             {
                 C.saveMode = SaveFileMode.text;
                 // The result replaces C, and a null result takes the branch that creates a new
