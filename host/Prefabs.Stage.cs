@@ -59,7 +59,7 @@ namespace Host
 			return root;
 		}
 
-		/// <summary>The end-of-stage panel: clear and fail labels, the score board template and its root, the next button.</summary>
+		/// <summary>The end-of-stage panel: clear and fail labels, the score board template and its root, the next and result buttons.</summary>
 		static void ClearMenu(GameObject root)
 		{
 			GameObject menu = Obj("clearMenu", root);
@@ -73,7 +73,10 @@ namespace Host
 			Label("lblName", board);
 			foreach (string l in new[] { "lblKOs", "lblHP", "lblMaxCombo" }) Label("value", Label(l, board, l.Substring(3)).gameObject);
 			Obj("ScoreBoardRoot", menu).With<UIPanel>();
-			Button("btnNext", Obj("Panel", menu), null, null);
+			GameObject panel = Obj("Panel", menu);
+			Button("btnNext", panel, null, null);
+			// The result button, wired in the scene to the stage controller's goToResult.
+			Button("btnResult", panel, null, null).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => mainStageControl.instance.goToResult(null)));
 		}
 
 		/// <summary>A player's status bar: HP, SP and EP bars, lives, name and the selected item.</summary>
