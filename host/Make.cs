@@ -50,6 +50,13 @@ namespace Host
 			return label;
 		}
 
+		/// <summary>A label showing source's field, through an NGUI property binding as a scene binds it.</summary>
+		public static void Bound(string name, GameObject parent, Component source, string field)
+		{
+			UILabel label = Label(name, parent);
+			label.gameObject.With<PropertyBinding>(b => { b.source = new PropertyReference(source, field); b.target = new PropertyReference(label, "text"); });
+		}
+
 		/// <summary>The scene's main camera (tagged MainCamera).</summary>
 		public static GameObject MainCamera(string name = "Main Camera")
 		{

@@ -29,12 +29,7 @@ namespace Host
 			// The status window: labels bound to statusWindows' fields, as the scene binds them.
 			GameObject window = ready.statusWindow = Obj("statusWindow", root, false);
 			statusWindows status = window.With<statusWindows>();
-			foreach (string field in new[] { "curLv", "curHP", "curSP", "curSTR", "curDEF", "EXP", "NEXT" })
-				Label(field, window).gameObject.With<PropertyBinding>(b =>
-				{
-					b.source = new PropertyReference(status, field);
-					b.target = new PropertyReference(b.GetComponent<UILabel>(), "text");
-				});
+			foreach (string field in new[] { "curLv", "curHP", "curSP", "curSTR", "curDEF", "EXP", "NEXT" }) Bound(field, window, status, field);
 			Button("btnClose", window, ready, "statusClose");
 
 			GameObject side = ready.sideMenuPanel = Obj("sideMenuPanel", root);

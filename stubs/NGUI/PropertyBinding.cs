@@ -1,6 +1,5 @@
-// Stand-in for NGUI's PropertyBinding and PropertyReference: a scene binds a field or property of
-// one component (the source) to another's (the target, e.g. a label's text); each frame while
-// enabled the source's value is copied to the target, as text when the target is a string.
+// Stand-in for NGUI's PropertyBinding and PropertyReference: a scene's binding copies a field or
+// property of one component to another's each frame (e.g. a script's string to a label's text).
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -11,23 +10,21 @@ public class PropertyReference
 	public Component target;
 	public string name;
 
-	public PropertyReference(Component target, string name) { this.target = target; this.name = name; }
-
-	const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public;
+	public PropertyReference(Component target, string fieldName) { this.target = target; name = fieldName; }
 
 	public object Get()
 	{
-		FieldInfo f = target.GetType().GetField(name, Flags);
-		return f != null ? f.GetValue(target) : target.GetType().GetProperty(name, Flags).GetValue(target);
+		FieldInfo f = target.GetType().GetField(name);
+		return f != null ? f.GetValue(target) : target.GetType().GetProperty(name).GetValue(target);
 	}
 
 	public void Set(object value)
 	{
-		FieldInfo f = target.GetType().GetField(name, Flags);
-		PropertyInfo p = f == null ? target.GetType().GetProperty(name, Flags) : null;
-		Type type = f != null ? f.FieldType : p.PropertyType;
+		FieldInfo f = target.GetType().GetField(name);
+		Type type = f != null ? f.FieldType : target.GetType().GetProperty(name).PropertyType;
 		if (type == typeof(string) && value != null) value = value.ToString();
-		if (f != null) f.SetValue(target, value); else p.SetValue(target, value);
+		if (f != null) f.SetValue(target, value);
+		else target.GetType().GetProperty(name).SetValue(target, value);
 	}
 }
 
@@ -36,7 +33,5 @@ public class PropertyBinding : MonoBehaviour
 	public PropertyReference source;
 	public PropertyReference target;
 
-	void Update() { UpdateTarget(); }
-
-	public void UpdateTarget() { if (source != null && target != null) target.Set(source.Get()); }
+	void Update() { if (source.target && target.target) target.Set(source.Get()); }
 }

@@ -343,7 +343,8 @@ namespace UnityEngine
 	/// <summary>Unity's Random on one seedable generator.</summary>
 	public static class Random
 	{
-		static int seedValue = Environment.TickCount;
+		// A fixed first seed, so that a run of the start repeats itself.
+		static int seedValue = 1;
 		static System.Random rng = new System.Random(seedValue);
 		public static void InitState(int seed) { seedValue = seed; rng = new System.Random(seed); }
 		public static int seed { get { return seedValue; } set { InitState(value); } }
