@@ -43,6 +43,7 @@ namespace Host
 			GameObject g = Fighter(name, "player", "player", attacks.Split(' '), "runDust", "throwItem", "blockflash", "GunFire1");
 			T p = g.With<T>();
 			p.defaultFaceDirection = ImageFaceDirection.DirectionLeft;
+			p.animator = g.GetComponent<SpriteFactory.Sprite>();
 			Sounds(p, 20);
 			return g;
 		}

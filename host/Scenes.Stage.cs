@@ -13,7 +13,7 @@ namespace Host
 {
 	public static partial class Scenes
 	{
-		/// <summary>Stage1-1: a start section, the trigger "fight1" opening the fight between its edges, then the clear.</summary>
+		/// <summary>Stage1-1: a start section, the checkpoint, the trigger "fight1" opening the fight between its edges, then the clear.</summary>
 		[Scene("Stage1-1")]
 		static void Stage1_1()
 		{
@@ -24,6 +24,7 @@ namespace Host
 			Edge(stage, "rightEdge/fight1", 26f);
 			Edge(stage, "rightEdge/end", 50f);
 			Trigger(stage, "fight1", 14f);
+			Trigger(stage, "checkpoint", 8f).With<checkpointControl>(c => c.disableTriggers = new GameObject[0]);
 			SpawnPoint("fight1", 22f, 4f);
 		}
 

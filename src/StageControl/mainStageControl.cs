@@ -341,6 +341,7 @@ namespace StageControl
             if (cache.isCheckPoint)
             {
                 mainCamera.transform.position = cache.camPosition;
+                currentSection = cache.checkpointSection;
 
                 checkpointControl = GameObject.Find("checkpoint");
                 if (checkpointControl != null)
@@ -2016,6 +2017,9 @@ namespace StageControl
             {
                 setLeftEdge(cache.leftEdgeName);
                 setRightEdge(cache.rightEdgeName);
+                // On a resume the players load the saved status in their Start; writing it again
+                // before then would store their fresh data instead.
+                yield return null;
                 saveCheckPoint();
                 yield break;
             }
