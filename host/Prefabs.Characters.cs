@@ -44,6 +44,7 @@ namespace Host
 			T p = g.With<T>();
 			p.defaultFaceDirection = ImageFaceDirection.DirectionLeft;
 			Sounds(p, 20);
+			ThrowPoses(g);
 			return g;
 		}
 

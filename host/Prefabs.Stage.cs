@@ -134,6 +134,9 @@ namespace Host
 				Obj("qty", slot).With<TextMeshProUGUI>();
 				gui.inventoryRef.Add(slot);
 			}
+			gui.selectSound = Resources.Load<AudioClip>("Sound/itemSelect");
+			gui.showSound = Resources.Load<AudioClip>("Sound/itemMenuOpen");
+			gui.closeSound = Resources.Load<AudioClip>("Sound/itemMenuClose");
 			gui.selectedSprite = Obj("selected", canvas);
 			gui.selectedSprite.With<Image>();
 			return g;

@@ -59,8 +59,8 @@ namespace Host
 			switch (w[0])
 			{
 				case "frames": Frames(int.Parse(w[1])); break;
-				case "press": Input.HoldButton(w[1], 1, Player(w, 2)); Frames(2); break;
-				case "hold": Input.HoldButton(w[1], int.Parse(w[2]), Player(w, 3)); Frames(int.Parse(w[2]) + 1); break;
+				case "press": Hold(w[1], 1, Player(w, 2)); Frames(2); break;
+				case "hold": Hold(w[1], int.Parse(w[2]), Player(w, 3)); Frames(int.Parse(w[2]) + 1); break;
 				case "axis":
 					Input.HoldAxis(w[1], float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture), int.Parse(w[3]), Player(w, 4));
 					Frames(int.Parse(w[3]));
@@ -71,6 +71,17 @@ namespace Host
 				case "connect": Rewired.StandIn.Devices.ConnectJoystick(int.Parse(w[1])); break;
 				case "disconnect": Rewired.StandIn.Devices.DisconnectJoystick(int.Parse(w[1])); break;
 				default: Console.Error.WriteLine("unknown verb: " + w[0]); break;
+			}
+		}
+
+		/// <summary>Holds the buttons of ACTION: several joined by '+', '_' standing for a space in a name, AXIS=VALUE an axis.</summary>
+		static void Hold(string actions, int frames, int player)
+		{
+			foreach (string action in actions.Split('+'))
+			{
+				string[] axis = action.Split('=');
+				if (axis.Length == 2) Input.HoldAxis(axis[0], float.Parse(axis[1], System.Globalization.CultureInfo.InvariantCulture), frames, player);
+				else Input.HoldButton(action.Replace('_', ' '), frames, player);
 			}
 		}
 

@@ -13,7 +13,7 @@ namespace Host
 {
 	public static partial class Scenes
 	{
-		/// <summary>Stage1-1: a start section, the trigger "fight1" opening the fight between its edges, then the clear.</summary>
+		/// <summary>Stage1-1: a start section with a crate, the trigger "fight1" opening the fight between its edges, then the clear.</summary>
 		[Scene("Stage1-1")]
 		static void Stage1_1()
 		{
@@ -24,6 +24,7 @@ namespace Host
 			Edge(stage, "rightEdge/fight1", 26f);
 			Edge(stage, "rightEdge/end", 50f);
 			Trigger(stage, "fight1", 14f);
+			Crate("crate", 11f, 0f, DropItem.sp_s);
 			SpawnPoint("fight1", 22f, 4f);
 		}
 
@@ -54,6 +55,8 @@ namespace Host
 			// walls, the stage edges, the walls along the floor) stops players only.
 			foreach (string layer in new[] { "enemies", "allies", "boss" })
 				Physics.IgnoreLayerCollision(LayerMask.NameToLayer("playerObject"), LayerMask.NameToLayer(layer));
+			// Players' bodies and what they throw pass through one another.
+			Physics.IgnoreLayerCollision(LayerMask.NameToLayer("player"), LayerMask.NameToLayer("player"));
 			float length = floorTo - floorFrom, middle = (floorFrom + floorTo) / 2;
 			Solid("floor", middle, -0.5f, 0f, length, 1f, 20f).tag = "floor";
 			PlayerWall(Solid("wallBack", middle, 2f, 3.5f, length, 6f, 1f));

@@ -684,7 +684,7 @@ public class player : MainControl, RangeDetector {
 			}
 		} else {
 			float counter = 0;
-			Slider progress = chargeBar.GetComponentInChildren<Slider>();
+			Slider progress = chargeBar.GetComponentInChildren<Slider>(true);
 			// The bar fills over chargeTime; opening the item GUI cancels the charge and resets
 			// the bar and the animation.
 			while(counter < chargeTime) {

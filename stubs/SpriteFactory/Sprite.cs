@@ -5,6 +5,7 @@
 // playbackSpeed. When its last frame is done it stops (IsAnimationPlaying turns false) unless it
 // loops; listed animations loop by their flag, the default animation always loops.
 // Play(name) leaves an animation that is already playing running; Play(name, true) restarts it.
+// Starting an animation ends a pause.
 // Each frame that starts sends "OnSpriteFrameStart" with its FrameEvent (listed per animation) to
 // the sprite's object. Locators are the child transforms in `locators`; colliders are the
 // children carrying a SpriteCollider (see SpriteCollider.cs). FlipX mirrors both along x.
@@ -82,6 +83,8 @@ namespace SpriteFactory
 			}
 			frame = Mathf.Clamp(frameIndex, 0, animations[clipIndex].frameCount - 1);
 			playing = true;
+			paused = false;
+			pauseLeft = 0f;
 			frameSent = false;
 			clock = 0f;
 			plays++;

@@ -389,10 +389,11 @@ namespace UnityEngine.StandIn
 		public static void Frame()
 		{
 			Input.BeginFrame();
-			RunStarts();
 			fixedAccumulator += FrameTime * Time.timeScale;
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.timeScale > 0)
 			{
+				// As Unity's player loop does, scripts still waiting start before each fixed step.
+				RunStarts();
 				fixedAccumulator -= Time.fixedDeltaTime;
 				inFixedStep = true;
 				Time.fixedTime += Time.fixedDeltaTime;
