@@ -45,6 +45,7 @@ namespace Host
 			p.defaultFaceDirection = ImageFaceDirection.DirectionLeft;
 			p.animator = g.GetComponent<SpriteFactory.Sprite>();
 			Sounds(p, 20);
+			ThrowPoses(g);
 			return g;
 		}
 
