@@ -1,6 +1,6 @@
 // The prefabs a stage instantiates: its UI root (UI/UI Root) with the menus, status bars and
 // labels the stage controller finds by name, the title card (UI/StageTitle), a player's item
-// menu (UI/ItemSelectGUI) and charge bar (UI/chargeBar), and the enemies the stage data spawns.
+// menu (UI/ItemSelectGUI) and charge bar (UI/chargeBar); the enemies are in Prefabs.Enemies.cs.
 using StageControl;
 using TMPro;
 using UnityEngine;
@@ -11,16 +11,6 @@ namespace Host
 {
 	public static partial class Prefabs
 	{
-		[Prefab("myPrefabs/soldier1")]
-		static GameObject Soldier1()
-		{
-			GameObject g = Fighter("soldier1", "enemy", "enemies", new[] { "attack1", "attack2" });
-			soldier1AI ai = g.With<soldier1AI>();
-			ai.spAttackRangeBoxs = new System.Collections.Generic.List<GameObject>();
-			Sounds(ai, 4);
-			return g;
-		}
-
 		/// <summary>The stage's UI: what mainStageControl.Start finds by name and wires in code.</summary>
 		[Prefab("UI/UI Root")]
 		static GameObject StageUIRoot()

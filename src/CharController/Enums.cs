@@ -79,7 +79,9 @@ namespace CharController
         debuffTarget,
         moveInViewport,
         magicAtPos,
-        dodge
+        // One value with standard, the default: startSPAttack moves a dodge by its attack data's
+        // move from where the fighter stands, as every standard special moves (a dash forward).
+        dodge = standard
     }
 
     public enum MoveType

@@ -3,7 +3,8 @@
 // The rule for time: an animation has a number of frames (listed in `animations`; a name not
 // listed gets defaultFrameCount frames) shown at frameRate frames per second of game time, times
 // playbackSpeed. When its last frame is done it stops (IsAnimationPlaying turns false) unless it
-// loops; listed animations loop by their flag, the default animation always loops.
+// loops, and the default animation plays again; listed animations loop by their flag, the default
+// animation always loops.
 // Play(name) leaves an animation that is already playing running; Play(name, true) restarts it.
 // Each frame that starts sends "OnSpriteFrameStart" with its FrameEvent (listed per animation) to
 // the sprite's object. Locators are the child transforms in `locators`; colliders are the
@@ -133,7 +134,7 @@ namespace SpriteFactory
 				Clip clip = animations[clipIndex];
 				if (frame + 1 < clip.frameCount) frame++;
 				else if (clip.loop) frame = 0;
-				else { playing = false; break; }
+				else { playing = false; if (clip.name != defaultAnimation) PlayDefaultAnimation(); break; }
 				SendFrame();
 				if (run != plays) return;
 			}

@@ -359,16 +359,22 @@ namespace UnityEngine.StandIn
 		// ---- the frame ----
 		internal static void Quit() { quitRequested = true; }
 
+		/// <summary>Starts what waits to start, and then what those Starts created, until none is left.</summary>
 		static void RunStarts()
 		{
-			foreach (MonoBehaviour m in toStart.ToArray())
+			for (bool any = true; any; )
 			{
-				if (!m.IsAlive) { toStart.Remove(m); continue; }
-				if (m.started || !m.enabled || !m.go.activeInHierarchy) continue;
-				if (DestroyPending(m)) { toStart.Remove(m); continue; }
-				m.started = true;
-				toStart.Remove(m);
-				Send(m, "Start", null, false);
+				any = false;
+				foreach (MonoBehaviour m in toStart.ToArray())
+				{
+					if (!m.IsAlive) { toStart.Remove(m); continue; }
+					if (m.started || !m.enabled || !m.go.activeInHierarchy) continue;
+					if (DestroyPending(m)) { toStart.Remove(m); continue; }
+					m.started = true;
+					toStart.Remove(m);
+					any = true;
+					Send(m, "Start", null, false);
+				}
 			}
 		}
 

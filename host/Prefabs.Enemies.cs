@@ -1,0 +1,201 @@
+// The enemies, bosses and allies (myPrefabs/NAME, as stage data and summons name them), one per
+// AI class, plus the debug scene's myPrefabs/enemy, ally and boss. Each is a Fighter() of its
+// faction with its class: the attack colliders its attack data names (COLLIDER@ANIMATION when the
+// collider is on during another animation than its own name), the locators it fires from, the
+// objects it throws or casts as children found by name (templates, kept off), and frame events
+// its class listens for (ANIMATION:FRAME:EVENT). Those that take their range from a child
+// "BaseAttackRange" get one reaching in front of them.
+using System.Collections.Generic;
+using CharController;
+using SpriteFactory;
+using UnityEngine;
+using static Host.Make;
+
+namespace Host
+{
+	public static partial class Prefabs
+	{
+		const string Melee = "attack1 attack2 attack3 ";
+		/// <summary>How far in front a sword reaches: the range box of a fighter that takes it from its child stays inside its attack collider's reach.</summary>
+		const float Reach = 1.6f;
+
+		[Prefab("myPrefabs/soldier1")] static GameObject Soldier1() { return Enemy<soldier1AI>("soldier1", "attack1 attack2"); }
+		[Prefab("myPrefabs/soldier2")] static GameObject Soldier2() { return Enemy<soldier2AI>("soldier2", Melee + "sp-attack1"); }
+		[Prefab("myPrefabs/soldier2Elite")] static GameObject Soldier2Elite() { return Enemy<soldier2EliteAI>("soldier2Elite", Melee + "sp-attack1"); }
+		[Prefab("myPrefabs/soldier3")] static GameObject Soldier3() { return Enemy<soldier3AI>("soldier3", Melee); }
+		[Prefab("myPrefabs/soldierCaptain")] static GameObject SoldierCaptain() { return Enemy<soldierCaptainAI>("soldierCaptain", Melee + "sp-attack1"); }
+		[Prefab("myPrefabs/shieldSoldier")] static GameObject ShieldSoldier() { return Enemy<shieldSoldierAI>("shieldSoldier", Melee + "sp-attack1 sp-attack1End", "runDust"); }
+		[Prefab("myPrefabs/skeleton")] static GameObject Skeleton() { return Enemy<skeletonAI>("skeleton", Melee + "dodge"); }
+		[Prefab("myPrefabs/Skeleton1")] static GameObject Skeleton1() { return Enemy<skeleton1AI>("Skeleton1", Melee + "sp-attack1"); }
+		[Prefab("myPrefabs/skeleton1Elite")] static GameObject Skeleton1Elite() { return Enemy<skeleton1EliteAI>("skeleton1Elite", Melee + "sp-attack1"); }
+		[Prefab("myPrefabs/skeleton2")] static GameObject Skeleton2() { return Enemy<skeleton2AI>("skeleton2", Melee + "sp-attack1 sp-attack1End", "runDust"); }
+		[Prefab("myPrefabs/redSkeleton")] static GameObject RedSkeleton() { return Enemy<redSkeletonAI>("redSkeleton", Melee + "dodge"); }
+		[Prefab("myPrefabs/zombie1")] static GameObject Zombie1() { return Enemy<zombie1AI>("zombie1", Melee + "sp-attack1"); }
+		[Prefab("myPrefabs/zombieElite")] static GameObject ZombieElite() { return Enemy<zombieEliteAI>("zombieElite", Melee + "sp-attack1"); }
+		[Prefab("myPrefabs/zombieDog")] static GameObject ZombieDog() { return Enemy<zombieDogAI>("zombieDog", Melee + "sp-attack1 sp-attack1-end"); }
+		[Prefab("myPrefabs/ghost")] static GameObject Ghost() { return Enemy<ghostAI>("ghost", Melee + "sp-attack1"); }
+		[Prefab("myPrefabs/assassin")] static GameObject Assassin() { return Enemy<assassinAI>("assassin", Melee + "sp-attack1 sp-attack1-end"); }
+		[Prefab("myPrefabs/assassinElite")] static GameObject AssassinElite() { return Enemy<assassinEliteAI>("assassinElite", Melee + "sp-attack1 sp-attack1-end sp-attack2Start sp-attack2 sp-attack2End"); }
+		[Prefab("myPrefabs/heretic")] static GameObject Heretic() { return Enemy<hereticAI>("heretic", Melee + "sp-attack1", "runDust"); }
+		[Prefab("myPrefabs/darkMonk")] static GameObject DarkMonk() { return Enemy<darkMonkAI>("darkMonk", Melee + "attack4 sp-attack1 sp-attack2"); }
+		[Prefab("myPrefabs/samurai")] static GameObject Samurai() { return Enemy<samuraiAI>("samurai", Melee + "sp-attack1 sp-attack2 sp-attack3"); }
+		[Prefab("myPrefabs/knight")] static GameObject Knight() { return Enemy<knightAI>("knight", Melee + "run sp-attack1-1 sp-attack1-2 sp-attack3"); }
+		[Prefab("myPrefabs/greatSwordsMan")] static GameObject GreatSwordsMan() { return Enemy<greatSwordsManAI>("greatSwordsMan", Melee + "sp-attack1-1 sp-attack1-2 sp-attack1-3 sp-attack2"); }
+		[Prefab("myPrefabs/ghoul")] static GameObject Ghoul() { return Ranged(Enemy<ghoulAI>("ghoul", Melee + "run jump sp-attack1-1 sp-attack1-2 sp-attack3"), Reach); }
+		[Prefab("myPrefabs/butcher")] static GameObject Butcher() { return Enemy<butcher>("butcher", Melee + "sp-attack1-1 sp-attack1-2 sp-attack2 sp-attack2Bounce@sp-attack2End sp-attack3"); }
+		[Prefab("myPrefabs/Demon")] static GameObject Demon() { return Ranged(Enemy<DemonAI>("Demon", Melee + "sp-attack1 sp-attack2Start sp-attack2 sp-attack2End"), Reach); }
+
+		[Prefab("myPrefabs/Lord")]
+		static GameObject Lord()
+		{
+			GameObject g = Ranged(Enemy<lordAI>("Lord", "attack1 attack3 sp-attack1 sp-attack2 sp-attack2End sp-attack3 sp-attack3End", "GunFire1"), Reach);
+			Arrow(g, "bullet");
+			Events(g, "attack2:2:GunFire sp-attack3:3:SP3GunFire");
+			return g;
+		}
+
+		[Prefab("myPrefabs/archer")] static GameObject Archer() { return Ranged(Shooter<archerAI>("archer", "", "attack1"), 9f); }
+		[Prefab("myPrefabs/skeleton3")] static GameObject Skeleton3() { return Ranged(Bomber(Shooter<skeleton3AI>("skeleton3", "sp-attack1", "attack1"), "bomb"), 9f); }
+		[Prefab("myPrefabs/bombSoldier")] static GameObject BombSoldier() { return Ranged(Bomber(Enemy<bombSoldierAI>("bombSoldier", ""), "bomb"), 10f); }
+
+		[Prefab("myPrefabs/elf")]
+		static GameObject Elf()
+		{
+			GameObject g = Ranged(Shooter<elfAI>("elf", Melee + "backflip sp-attack1a@sp-attack1 sp-attack1b@sp-attack1 sp-attack1c@sp-attack1 sp-attack2a@sp-attack2 sp-attack2b@sp-attack2 sp-attack2c@sp-attack2", "arrow", "sp2Release"), 8f);
+			Arrow(g, "flameArrow");
+			return g;
+		}
+
+		[Prefab("myPrefabs/sorceress")]
+		static GameObject Sorceress()
+		{
+			GameObject g = Ranged(Enemy<sorceressAI>("sorceress", "", "magicEmit"), 8f);
+			MagicBall(g, "attack1");
+			Field(g, "sp-attack1");
+			return g;
+		}
+
+		[Prefab("myPrefabs/hereticMage")] static GameObject HereticMage() { return Caster<hereticMageAI>("hereticMage"); }
+		[Prefab("myPrefabs/hereticMageMaster")] static GameObject HereticMageMaster() { return Caster<hereticMageMasterAI>("hereticMageMaster"); }
+
+		/// <summary>The warlock: missiles from magicEmit, the summoning marker, the fire ring, the black hole, meteors and the thunderstorm.</summary>
+		[Prefab("myPrefabs/warlock")]
+		static GameObject Warlock()
+		{
+			GameObject g = Enemy<warlockAI>("warlock", "", "magicEmit");
+			Missile(g, "attack1");
+			SummonMarker(g, "sp-attack1");
+			Field(g, "FireRing");
+			BlackHole(g, "BlackHole");
+			Meteor(g, "Meteor");
+			Thunder(g, "ThunderStorm");
+			Events(g, "attack1:2:moreMissile");
+			return g;
+		}
+
+		[Prefab("myPrefabs/alliesSoldier1")] static GameObject AlliesSoldier1() { return Ally<alliesSoldier1AI>("alliesSoldier1", "attack1 attack2"); }
+		[Prefab("myPrefabs/alliesSoldier2")] static GameObject AlliesSoldier2() { return Ally<alliesSoldier2AI>("alliesSoldier2", Melee + "sp-attack1"); }
+
+		[Prefab("myPrefabs/alliesArcher")]
+		static GameObject AlliesArcher()
+		{
+			GameObject g = Ranged(Enemy<alliesArcherAI>("alliesArcher", "", "arrowRelease"), 9f);
+			Arrow(g, "attack1");
+			g.tag = "allies";
+			g.layer = LayerMask.NameToLayer("allies");
+			return g;
+		}
+
+		/// <summary>The debug scene's plain enemy, ally and boss.</summary>
+		[Prefab("myPrefabs/enemy")] static GameObject DebugEnemy() { return Enemy<enemyBaseAI>("enemy", Melee); }
+		[Prefab("myPrefabs/ally")] static GameObject DebugAlly() { return Ally<alliesBaseAI>("ally", Melee); }
+
+		/// <summary>The boss btnCreateBoss spawns: it sets four attacks on the prefab's data before the boss starts.</summary>
+		[Prefab("myPrefabs/boss")]
+		static GameObject DebugBoss()
+		{
+			GameObject g = Enemy<enemyEliteAI>("boss", Melee + "attack4");
+			foreach (string attack in (Melee + "attack4").Trim().Split(' ')) g.GetComponent<EnemyAI1>().characterData.attackDatas.Add(new AttackData { name = attack });
+			return g;
+		}
+
+		/// <summary>
+		/// An enemy of class T: the fighter on the enemies' layer, its sounds and effects, and the
+		/// attack range box's reach for classes that size it from attackRange.
+		/// </summary>
+		static GameObject Enemy<T>(string name, string attacks, params string[] locators) where T : EnemyAI1
+		{
+			GameObject g = Fighter(name, "enemy", "enemies", new string[0], locators);
+			// What is thrown or cast leaves from the hands, in front; the dust rises at the feet.
+			foreach (Transform t in g.GetComponent<SpriteFactory.Sprite>().locators)
+				if (t.name != "runDust") t.localPosition = new Vector3(-0.6f, 0.3f, 0);
+			foreach (string attack in attacks.Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] parts = attack.Split('@');
+				string[] words = parts[0].Split('-');
+				string animation = parts.Length > 1 ? parts[1] : words.Length == 3 && words[2] != "end" ? words[0] + "-" + words[1] : parts[0];
+				SpriteBox(g, parts[0], -1f, 0, 1.4f, 1.6f, true, animation);
+			}
+			T ai = g.With<T>();
+			ai.spAttackRangeBoxs = new List<GameObject>();
+			ai.attackRange = 2.3f;
+			ai.attackRangeY = 1f;
+			ai.attackRangeZ = 0.2f;
+			Sounds(ai, 12);
+			return g;
+		}
+
+		static GameObject Ally<T>(string name, string attacks) where T : EnemyAI1
+		{
+			GameObject g = Enemy<T>(name, attacks);
+			g.tag = "allies";
+			g.layer = LayerMask.NameToLayer("allies");
+			return g;
+		}
+
+		/// <summary>An archer: its arrows (the first one also its attack1) from arrowRelease.</summary>
+		static GameObject Shooter<T>(string name, string attacks, params string[] arrows) where T : EnemyAI1
+		{
+			GameObject g = Enemy<T>(name, attacks, "arrowRelease", "sp2Release");
+			foreach (string arrow in arrows) Arrow(g, arrow);
+			return g;
+		}
+
+		static GameObject Caster<T>(string name) where T : EnemyAI1
+		{
+			GameObject g = Ranged(Enemy<T>(name, "sp-attack1", "magicEmit"), 8f);
+			Bolt(g, "attack1");
+			return g;
+		}
+
+		/// <summary>
+		/// The child "BaseAttackRange" a class takes its range from: a trigger reaching length in
+		/// front of it (the side it faces before its first flip), reporting to its AI as the box the
+		/// enemy makes in Start does.
+		/// </summary>
+		static GameObject Ranged(GameObject g, float length)
+		{
+			GameObject box = Obj("BaseAttackRange", g);
+			box.transform.SetSiblingIndex(0);
+			box.tag = "rangeDetector";
+			box.transform.localPosition = new Vector3(-length / 2, 0, 0);
+			box.With<enemyTriggerHitReporter>(r => { r.triggerName = "BaseAttackRange"; r.attackName = "attack1"; });
+			box.With<Rigidbody>(r => r.isKinematic = true);
+			box.With<BoxCollider>(b => { b.size = new Vector3(length, 2f, 0.3f); b.isTrigger = true; });
+			return g;
+		}
+
+		/// <summary>Frame events: "ANIMATION:FRAME:EVENT" each, sent when that frame of the animation starts.</summary>
+		static void Events(GameObject g, string events)
+		{
+			SpriteFactory.Sprite sprite = g.GetComponent<SpriteFactory.Sprite>();
+			foreach (string e in events.Split(' '))
+			{
+				string[] p = e.Split(':');
+				SpriteFactory.Sprite.Clip clip = sprite.animations.Find(c => c.name == p[0]);
+				if (clip == null) sprite.animations.Add(clip = new SpriteFactory.Sprite.Clip { name = p[0] });
+				clip.events.Add(new SpriteFactory.Sprite.FrameEvent { frameIndex = int.Parse(p[1]), eventString = p[2] });
+			}
+		}
+	}
+}
