@@ -25,11 +25,11 @@ namespace Host
 		[Prefab("myPrefabs/soldier3")] static GameObject Soldier3() { return Enemy<soldier3AI>("soldier3", Melee); }
 		[Prefab("myPrefabs/soldierCaptain")] static GameObject SoldierCaptain() { return Enemy<soldierCaptainAI>("soldierCaptain", Melee + "sp-attack1"); }
 		[Prefab("myPrefabs/shieldSoldier")] static GameObject ShieldSoldier() { return Enemy<shieldSoldierAI>("shieldSoldier", Melee + "sp-attack1 sp-attack1End", "runDust"); }
-		[Prefab("myPrefabs/skeleton")] static GameObject Skeleton() { return Enemy<skeletonAI>("skeleton", Melee + "dodge"); }
+		[Prefab("myPrefabs/skeleton")] static GameObject Skeleton() { return Events(Enemy<skeletonAI>("skeleton", Melee + "dodge"), "attack1:5:dodge"); }
 		[Prefab("myPrefabs/Skeleton1")] static GameObject Skeleton1() { return Enemy<skeleton1AI>("Skeleton1", Melee + "sp-attack1"); }
 		[Prefab("myPrefabs/skeleton1Elite")] static GameObject Skeleton1Elite() { return Enemy<skeleton1EliteAI>("skeleton1Elite", Melee + "sp-attack1"); }
 		[Prefab("myPrefabs/skeleton2")] static GameObject Skeleton2() { return Enemy<skeleton2AI>("skeleton2", Melee + "sp-attack1 sp-attack1End", "runDust"); }
-		[Prefab("myPrefabs/redSkeleton")] static GameObject RedSkeleton() { return Enemy<redSkeletonAI>("redSkeleton", Melee + "dodge"); }
+		[Prefab("myPrefabs/redSkeleton")] static GameObject RedSkeleton() { return Events(Enemy<redSkeletonAI>("redSkeleton", Melee + "dodge"), "attack1:5:dodge"); }
 		[Prefab("myPrefabs/zombie1")] static GameObject Zombie1() { return Enemy<zombie1AI>("zombie1", Melee + "sp-attack1"); }
 		[Prefab("myPrefabs/zombieElite")] static GameObject ZombieElite() { return Enemy<zombieEliteAI>("zombieElite", Melee + "sp-attack1"); }
 		[Prefab("myPrefabs/zombieDog")] static GameObject ZombieDog() { return Enemy<zombieDogAI>("zombieDog", Melee + "sp-attack1 sp-attack1-end"); }
@@ -40,7 +40,7 @@ namespace Host
 		[Prefab("myPrefabs/darkMonk")] static GameObject DarkMonk() { return Enemy<darkMonkAI>("darkMonk", Melee + "attack4 sp-attack1 sp-attack2"); }
 		[Prefab("myPrefabs/samurai")] static GameObject Samurai() { return Enemy<samuraiAI>("samurai", Melee + "sp-attack1 sp-attack2 sp-attack3"); }
 		[Prefab("myPrefabs/knight")] static GameObject Knight() { return Enemy<knightAI>("knight", Melee + "run sp-attack1-1 sp-attack1-2 sp-attack3"); }
-		[Prefab("myPrefabs/greatSwordsMan")] static GameObject GreatSwordsMan() { return Enemy<greatSwordsManAI>("greatSwordsMan", Melee + "sp-attack1-1 sp-attack1-2 sp-attack1-3 sp-attack2"); }
+		[Prefab("myPrefabs/greatSwordsMan")] static GameObject GreatSwordsMan() { return Events(Enemy<greatSwordsManAI>("greatSwordsMan", Melee + "sp-attack1-1 sp-attack1-2 sp-attack1-3 sp-attack2"), "sp-attack1:5:SP1End"); }
 		[Prefab("myPrefabs/ghoul")] static GameObject Ghoul() { return Ranged(Enemy<ghoulAI>("ghoul", Melee + "run jump sp-attack1-1 sp-attack1-2 sp-attack3"), Reach); }
 		[Prefab("myPrefabs/butcher")] static GameObject Butcher() { return Enemy<butcher>("butcher", Melee + "sp-attack1-1 sp-attack1-2 sp-attack2 sp-attack2Bounce@sp-attack2End sp-attack3"); }
 		[Prefab("myPrefabs/Demon")] static GameObject Demon() { return Ranged(Enemy<DemonAI>("Demon", Melee + "sp-attack1 sp-attack2Start sp-attack2 sp-attack2End"), Reach); }
@@ -50,8 +50,7 @@ namespace Host
 		{
 			GameObject g = Ranged(Enemy<lordAI>("Lord", "attack1 attack3 sp-attack1 sp-attack2 sp-attack2End sp-attack3 sp-attack3End", "GunFire1"), Reach);
 			Arrow(g, "bullet");
-			Events(g, "attack2:2:GunFire sp-attack3:3:SP3GunFire");
-			return g;
+			return Events(g, "attack2:2:GunFire sp-attack3:3:SP3GunFire");
 		}
 
 		[Prefab("myPrefabs/archer")] static GameObject Archer() { return Ranged(Shooter<archerAI>("archer", "", "attack1"), 9f); }
@@ -89,8 +88,7 @@ namespace Host
 			BlackHole(g, "BlackHole");
 			Meteor(g, "Meteor");
 			Thunder(g, "ThunderStorm");
-			Events(g, "attack1:2:moreMissile");
-			return g;
+			return Events(g, "attack1:2:moreMissile");
 		}
 
 		[Prefab("myPrefabs/alliesSoldier1")] static GameObject AlliesSoldier1() { return Ally<alliesSoldier1AI>("alliesSoldier1", "attack1 attack2"); }
@@ -106,15 +104,42 @@ namespace Host
 			return g;
 		}
 
-		/// <summary>The debug scene's plain enemy, ally and boss.</summary>
-		[Prefab("myPrefabs/enemy")] static GameObject DebugEnemy() { return Enemy<enemyBaseAI>("enemy", Melee); }
-		[Prefab("myPrefabs/ally")] static GameObject DebugAlly() { return Ally<alliesBaseAI>("ally", Melee); }
+		/// <summary>
+		/// The debug scene's plain enemy, ally and boss. Nothing loads their level, so they carry
+		/// their stats (their classes' initBaseData values) and their dodge off as their files do.
+		/// </summary>
+		[Prefab("myPrefabs/enemy")] static GameObject DebugEnemy() { return Stats(Enemy<enemyBaseAI>("enemy", Melee), 30, 8, 0, 5); }
+
+		static GameObject Stats(GameObject g, int hp, int str, int def, int exp)
+		{
+			CharacterControl c = g.GetComponent<EnemyAI1>().characterData;
+			c.level = 1;
+			c.hp = c.maxHp = hp;
+			c.STR = str;
+			c.DEF = def;
+			c.exp = exp;
+			c.dodgeEnable = false;
+			return g;
+		}
+		/// <summary>The debug ally carries its own status bar, which btnCreateAllies colours green.</summary>
+		[Prefab("myPrefabs/ally")]
+		static GameObject DebugAlly()
+		{
+			GameObject g = Stats(Ally<alliesBaseAI>("ally", Melee), 45, 8, 0, 5);
+			GameObject bar = Obj("healthBar", g, false);
+			bar.transform.localPosition = new Vector3(0, 1.3f, 0);
+			GameObject canvas = Obj("canvasHealthBar", bar);
+			foreach (string part in new[] { "hpbg", "damagePoint", "healthPoint" })
+				Obj(part, canvas).With<RectTransform>(r => r.sizeDelta = new Vector2(1f, 0.1f)).gameObject.With<UnityEngine.UI.Image>();
+			g.GetComponent<EnemyAI1>().healthBar = bar;
+			return g;
+		}
 
 		/// <summary>The boss btnCreateBoss spawns: it sets four attacks on the prefab's data before the boss starts.</summary>
 		[Prefab("myPrefabs/boss")]
 		static GameObject DebugBoss()
 		{
-			GameObject g = Enemy<enemyEliteAI>("boss", Melee + "attack4");
+			GameObject g = Stats(Enemy<enemyEliteAI>("boss", Melee + "attack4"), 50, 9, 1, 8);
 			foreach (string attack in (Melee + "attack4").Trim().Split(' ')) g.GetComponent<EnemyAI1>().characterData.attackDatas.Add(new AttackData { name = attack });
 			return g;
 		}
@@ -165,7 +190,7 @@ namespace Host
 		{
 			GameObject g = Ranged(Enemy<T>(name, "sp-attack1", "magicEmit"), 8f);
 			Bolt(g, "attack1");
-			return g;
+			return Events(g, "sp-attack1:3:castSP1Buff");
 		}
 
 		/// <summary>
@@ -186,7 +211,7 @@ namespace Host
 		}
 
 		/// <summary>Frame events: "ANIMATION:FRAME:EVENT" each, sent when that frame of the animation starts.</summary>
-		static void Events(GameObject g, string events)
+		static GameObject Events(GameObject g, string events)
 		{
 			SpriteFactory.Sprite sprite = g.GetComponent<SpriteFactory.Sprite>();
 			foreach (string e in events.Split(' '))
@@ -196,6 +221,7 @@ namespace Host
 				if (clip == null) sprite.animations.Add(clip = new SpriteFactory.Sprite.Clip { name = p[0] });
 				clip.events.Add(new SpriteFactory.Sprite.FrameEvent { frameIndex = int.Parse(p[1]), eventString = p[2] });
 			}
+			return g;
 		}
 	}
 }

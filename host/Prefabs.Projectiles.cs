@@ -78,7 +78,7 @@ namespace Host
 		{
 			GameObject g = Template(owner, name, 0.4f, 0.4f, 0.4f, false);
 			g.With<Rigidbody>();
-			Fly<summonPoint>(g, s => s.summonEffect = Obj("effect", g, false));
+			Fly<summonPoint>(g, s => { s.summonEffect = Obj("effect", g, false); s.summonOffset = new Vector3(0, 1f, 0); });
 		}
 
 		/// <summary>The black hole: on the floor in the middle of the view, pulling targets in while its collider is on.</summary>

@@ -68,6 +68,7 @@ namespace Host
 				case "click": Click(string.Join(" ", w.Skip(1))); break;
 				case "set": Set(string.Join(" ", w.Skip(1).Take(w.Length - 2)), w[w.Length - 1]); break;
 				case "dump": Dump(); break;
+				case "where": Where(w[1]); break;
 				case "connect": Rewired.StandIn.Devices.ConnectJoystick(int.Parse(w[1])); break;
 				case "disconnect": Rewired.StandIn.Devices.DisconnectJoystick(int.Parse(w[1])); break;
 				default: Console.Error.WriteLine("unknown verb: " + w[0]); break;
@@ -80,6 +81,16 @@ namespace Host
 			if (target == null || !target.activeInHierarchy) { Console.WriteLine("click: no active object at " + path); return; }
 			Console.WriteLine("click: " + path);
 			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>Prints the position of each active root object whose name starts with the prefix.</summary>
+		static void Where(string prefix)
+		{
+			foreach (GameObject g in Engine.Roots().Where(g => g.activeInHierarchy && g.name.StartsWith(prefix)).ToArray())
+			{
+				Vector3 p = g.transform.position;
+				Console.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "where: {0} {1:0.00} {2:0.00} {3:0.00}", g.name, p.x, p.y, p.z));
+			}
 		}
 
 		static void Set(string path, string value)

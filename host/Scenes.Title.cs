@@ -40,6 +40,7 @@ namespace Host
 			title.lblContinue = Button("btnContinue", menu, title, "continueGame");
 			Button("btnOptions", menu, title, "optionsShow");
 			title.lblQuitGame = Button("btnQuit", menu, title, "quitGame");
+			Button("btnDebug", menu, title, "startDebug");
 			title.lblVersion = Label("lblVersion", root).gameObject;
 			title.loadingPanel = Label("loadingPanel", root, "Loading", false).gameObject;
 			title.optionsPanel = OptionsMenu("optionsPanel", root, title, "optionsHide").gameObject;

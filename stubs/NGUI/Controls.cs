@@ -176,10 +176,12 @@ public class UIPopupList : MonoBehaviour, IDescribed
 	public string Describe() { return selection; }
 }
 
-public class UIInput : MonoBehaviour, IDescribed
+public class UIInput : MonoBehaviour, IDescribed, ISettable
 {
 	public string value = "";
 	public string Describe() { return value; }
+	/// <summary>A player typing the text in.</summary>
+	public void Set(string v) { value = v; }
 }
 
 public class UIPlaySound : MonoBehaviour
