@@ -18,6 +18,8 @@ namespace Host
 		const string Melee = "attack1 attack2 attack3 ";
 		/// <summary>How far in front a sword reaches: the range box of a fighter that takes it from its child stays inside its attack collider's reach.</summary>
 		const float Reach = 1.6f;
+		/// <summary>How far in front a shooter shoots from: inside closestDistant (7.5), so it stands and shoots instead of wandering off.</summary>
+		const float Shot = 6f;
 
 		[Prefab("myPrefabs/soldier1")] static GameObject Soldier1() { return Enemy<soldier1AI>("soldier1", "attack1 attack2"); }
 		[Prefab("myPrefabs/soldier2")] static GameObject Soldier2() { return Enemy<soldier2AI>("soldier2", Melee + "sp-attack1"); }
@@ -53,14 +55,14 @@ namespace Host
 			return Events(g, "attack2:2:GunFire sp-attack3:3:SP3GunFire");
 		}
 
-		[Prefab("myPrefabs/archer")] static GameObject Archer() { return Ranged(Shooter<archerAI>("archer", "", "attack1"), 9f); }
-		[Prefab("myPrefabs/skeleton3")] static GameObject Skeleton3() { return Ranged(Bomber(Shooter<skeleton3AI>("skeleton3", "sp-attack1", "attack1"), "bomb"), 9f); }
-		[Prefab("myPrefabs/bombSoldier")] static GameObject BombSoldier() { return Ranged(Bomber(Enemy<bombSoldierAI>("bombSoldier", ""), "bomb"), 10f); }
+		[Prefab("myPrefabs/archer")] static GameObject Archer() { return Ranged(Shooter<archerAI>("archer", "", "attack1"), Shot); }
+		[Prefab("myPrefabs/skeleton3")] static GameObject Skeleton3() { return Ranged(Bomber(Shooter<skeleton3AI>("skeleton3", "sp-attack1", "attack1"), "bomb"), Shot); }
+		[Prefab("myPrefabs/bombSoldier")] static GameObject BombSoldier() { return Bomber(Enemy<bombSoldierAI>("bombSoldier", ""), "bomb"); }
 
 		[Prefab("myPrefabs/elf")]
 		static GameObject Elf()
 		{
-			GameObject g = Ranged(Shooter<elfAI>("elf", Melee + "backflip sp-attack1a@sp-attack1 sp-attack1b@sp-attack1 sp-attack1c@sp-attack1 sp-attack2a@sp-attack2 sp-attack2b@sp-attack2 sp-attack2c@sp-attack2", "arrow", "sp2Release"), 8f);
+			GameObject g = Ranged(Shooter<elfAI>("elf", Melee + "backflip sp-attack1a@sp-attack1 sp-attack1b@sp-attack1 sp-attack1c@sp-attack1 sp-attack2a@sp-attack2 sp-attack2b@sp-attack2 sp-attack2c@sp-attack2", "arrow", "sp2Release"), Shot);
 			Arrow(g, "flameArrow");
 			return g;
 		}
@@ -68,7 +70,7 @@ namespace Host
 		[Prefab("myPrefabs/sorceress")]
 		static GameObject Sorceress()
 		{
-			GameObject g = Ranged(Enemy<sorceressAI>("sorceress", "", "magicEmit"), 8f);
+			GameObject g = Ranged(Enemy<sorceressAI>("sorceress", "", "magicEmit"), Shot);
 			MagicBall(g, "attack1");
 			Field(g, "sp-attack1");
 			return g;
@@ -97,7 +99,7 @@ namespace Host
 		[Prefab("myPrefabs/alliesArcher")]
 		static GameObject AlliesArcher()
 		{
-			GameObject g = Ranged(Enemy<alliesArcherAI>("alliesArcher", "", "arrowRelease"), 9f);
+			GameObject g = Ranged(Enemy<alliesArcherAI>("alliesArcher", "", "arrowRelease"), Shot);
 			Arrow(g, "attack1");
 			g.tag = "allies";
 			g.layer = LayerMask.NameToLayer("allies");
@@ -188,7 +190,7 @@ namespace Host
 
 		static GameObject Caster<T>(string name) where T : EnemyAI1
 		{
-			GameObject g = Ranged(Enemy<T>(name, "sp-attack1", "magicEmit"), 8f);
+			GameObject g = Ranged(Enemy<T>(name, "sp-attack1", "magicEmit"), Shot);
 			Bolt(g, "attack1");
 			return Events(g, "sp-attack1:3:castSP1Buff");
 		}
