@@ -107,6 +107,21 @@ namespace Host
 		}
 
 		/// <summary>
+		/// The castle wall's archers, no fighter but a wall: the points "0" to "2" its stage hands
+		/// it and the flaming arrow they loose; its sprite is set on it, as its Start never looks it up.
+		/// </summary>
+		[Prefab("myPrefabs/wallAttacker")]
+		static GameObject WallAttacker()
+		{
+			GameObject g = Obj("wallAttacker");
+			for (int i = 0; i < 3; i++) Obj(i.ToString(), g).At(i - 1f, 3f, 0);
+			Arrow(g, "flameArrow");
+			wallAttacker wall = g.With<wallAttacker>(w => { w.animator = g.With<SpriteFactory.Sprite>(); w.attackPoints = new List<GameObject>(); });
+			Sounds(wall, 12);
+			return g;
+		}
+
+		/// <summary>
 		/// The debug scene's plain enemy, ally and boss. Nothing loads their level, so they carry
 		/// their stats (their classes' initBaseData values) and their dodge off as their files do.
 		/// </summary>
