@@ -3,11 +3,11 @@
 // faction with its class: the attack colliders its attack data names (COLLIDER@ANIMATION when the
 // collider is on during another animation than its own name), the locators it fires from, the
 // objects it throws or casts as children found by name (templates, kept off), and frame events
-// its class listens for (ANIMATION:FRAME:EVENT). Those that take their range from a child
-// "BaseAttackRange" get one reaching in front of them.
+// its class listens for (ANIMATION:FRAME:EVENT). Those whose class takes its attack range from a
+// child "BaseAttackRange" get one reaching in front of them: a sword's reach, or a shooter's range.
 using System.Collections.Generic;
+using System.Linq;
 using CharController;
-using SpriteFactory;
 using UnityEngine;
 using static Host.Make;
 
@@ -99,10 +99,8 @@ namespace Host
 		[Prefab("myPrefabs/alliesArcher")]
 		static GameObject AlliesArcher()
 		{
-			GameObject g = Ranged(Enemy<alliesArcherAI>("alliesArcher", "", "arrowRelease"), Shot);
+			GameObject g = Ranged(Ally<alliesArcherAI>("alliesArcher", "", "arrowRelease"), Shot);
 			Arrow(g, "attack1");
-			g.tag = "allies";
-			g.layer = LayerMask.NameToLayer("allies");
 			return g;
 		}
 
@@ -138,6 +136,7 @@ namespace Host
 			c.dodgeEnable = false;
 			return g;
 		}
+
 		/// <summary>The debug ally carries its own status bar, which btnCreateAllies colours green.</summary>
 		[Prefab("myPrefabs/ally")]
 		static GameObject DebugAlly()
@@ -187,19 +186,19 @@ namespace Host
 			return g;
 		}
 
-		static GameObject Ally<T>(string name, string attacks) where T : EnemyAI1
+		static GameObject Ally<T>(string name, string attacks, params string[] locators) where T : EnemyAI1
 		{
-			GameObject g = Enemy<T>(name, attacks);
+			GameObject g = Enemy<T>(name, attacks, locators);
 			g.tag = "allies";
 			g.layer = LayerMask.NameToLayer("allies");
 			return g;
 		}
 
-		/// <summary>An archer: its arrows (the first one also its attack1) from arrowRelease.</summary>
-		static GameObject Shooter<T>(string name, string attacks, params string[] arrows) where T : EnemyAI1
+		/// <summary>An archer: its arrow loosed from arrowRelease (and the other locators it names).</summary>
+		static GameObject Shooter<T>(string name, string attacks, string arrow, params string[] locators) where T : EnemyAI1
 		{
-			GameObject g = Enemy<T>(name, attacks, "arrowRelease", "sp2Release");
-			foreach (string arrow in arrows) Arrow(g, arrow);
+			GameObject g = Enemy<T>(name, attacks, new[] { "arrowRelease" }.Concat(locators).ToArray());
+			Arrow(g, arrow);
 			return g;
 		}
 

@@ -2,7 +2,8 @@
 // when an attack creates its object (MainControl.CreateObjAfter copies one, gives it the attack
 // data and turns it on). Each carries the script its attack type reads and the collider it hits
 // with; one thrown or falling gets a Rigidbody; an explosion or strike is its own template child.
-using StageControl;
+// What flies off is narrow, so it leaves its caster's hands without touching the caster's own hit
+// box (a touch there would end one that dies on its first hit).
 using UnityEngine;
 using static Host.Make;
 
