@@ -69,14 +69,6 @@ namespace Host
 			}
 		}
 
-		/// <summary>The older title: the title with its debug entry into "Terrain Test".</summary>
-		[Scene("MainMenu")]
-		static void MainMenu()
-		{
-			MainMenu2();
-			Button("btnDebug", GameObject.Find("UI Root/menuPanel"), Object.FindObjectOfType<titleScreen>(), "startDebug");
-		}
-
 		/// <summary>
 		/// The older stage: sceneControl with a Swordsman on a floor, his HP and SP bars, the
 		/// player controller, the pause menu (inGameMenu), the god-mode button, the screen fader

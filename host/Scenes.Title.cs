@@ -27,7 +27,9 @@ namespace Host
 			music.With<musicControl>();
 		}
 
+		/// <summary>The title; the older screens quit to it under its older name, MainMenu.</summary>
 		[Scene("MainMenu2")]
+		[Scene("MainMenu")]
 		static void MainMenu2()
 		{
 			MainCamera();
