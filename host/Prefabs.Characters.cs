@@ -1,6 +1,7 @@
 // The playable characters (myPrefabs/Swordsman, Monk, Dwarf), the player controller and the
 // player light, as their prefab files hold them. A fighter is built by Fighter(), which the enemy
-// prefabs use too: tagged and on its layer, a Rigidbody, a MeshRenderer and the Sprite Factory
+// prefabs use too: tagged and on its layer, a Rigidbody of mass 3 (an attack's force is an
+// impulse: attack4's (8, 14.5) lifts it a metre), a MeshRenderer and the Sprite Factory
 // sprite, whose named colliders are children ("body" the solid body, "hit" where it is struck,
 // "fallingBody" its feet, and one per attack, on while the animation of that attack plays) and
 // whose locators are child transforms. The sprite's held poses loop; other animations play once.
@@ -44,6 +45,7 @@ namespace Host
 			T p = g.With<T>();
 			p.defaultFaceDirection = ImageFaceDirection.DirectionLeft;
 			Sounds(p, 20);
+			CombatParts(g);
 			return g;
 		}
 
@@ -57,7 +59,7 @@ namespace Host
 			GameObject g = Obj(name);
 			g.tag = tag;
 			g.layer = LayerMask.NameToLayer(layer);
-			g.With<Rigidbody>(r => r.freezeRotation = true);
+			g.With<Rigidbody>(r => { r.freezeRotation = true; r.mass = 3f; });
 			g.With<MeshRenderer>();
 			SpriteFactory.Sprite sprite = g.With<SpriteFactory.Sprite>();
 			foreach (string pose in HeldPoses) sprite.animations.Add(new SpriteFactory.Sprite.Clip { name = pose, loop = true });

@@ -59,8 +59,8 @@ namespace Host
 			switch (w[0])
 			{
 				case "frames": Frames(int.Parse(w[1])); break;
-				case "press": Input.HoldButton(w[1], 1, Player(w, 2)); Frames(2); break;
-				case "hold": Input.HoldButton(w[1], int.Parse(w[2]), Player(w, 3)); Frames(int.Parse(w[2]) + 1); break;
+				case "press": Input.HoldButton(w[1].Replace('_', ' '), 1, Player(w, 2)); Frames(2); break;
+				case "hold": Input.HoldButton(w[1].Replace('_', ' '), int.Parse(w[2]), Player(w, 3)); Frames(int.Parse(w[2]) + 1); break;
 				case "axis":
 					Input.HoldAxis(w[1], float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture), int.Parse(w[3]), Player(w, 4));
 					Frames(int.Parse(w[3]));

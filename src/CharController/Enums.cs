@@ -66,10 +66,12 @@ namespace CharController
     }
 
     /// <summary>
-    /// How the AI uses a special attack.
+    /// How the AI uses a special attack. dodge comes first: the players' specials (and the
+    /// charges enemies start themselves) set no type, and their moves go from where they stand.
     /// </summary>
     public enum SpecialAttackType
     {
+        dodge,
         standard,
         thinkCustom,
         moveUseTargetFaceDir,
@@ -78,8 +80,7 @@ namespace CharController
         buffAllies,
         debuffTarget,
         moveInViewport,
-        magicAtPos,
-        dodge
+        magicAtPos
     }
 
     public enum MoveType

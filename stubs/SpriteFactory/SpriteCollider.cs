@@ -2,10 +2,11 @@
 // ColliderInfo, CollisionType) and its SpriteCamera component.
 // A sprite collider is a child object of the sprite holding a BoxCollider and a SpriteCollider;
 // its name is the collider's name (put its offset in the child's position, FlipX mirrors that).
-// It is on while one of its `animations` plays (always when the list is empty); its BoxCollider
-// is enabled only while it is on. Each fixed step, an on collider that starts to overlap an
-// enabled BoxCollider outside its sprite (an off sprite collider does not count) sends
-// "OnTriggerEnterSprite" with a CollisionData to the sprite's object, once per overlap.
+// It is on while one of its `animations` plays (always when the list is empty) and none of its
+// `exceptAnimations` plays; its BoxCollider is enabled only while it is on. Each fixed step, an
+// on collider that starts to overlap an enabled BoxCollider outside its sprite (an off sprite
+// collider does not count) sends "OnTriggerEnterSprite" with a CollisionData to the sprite's
+// object, once per overlap.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -46,6 +47,7 @@ namespace SpriteFactory
 		}
 
 		public string[] animations = new string[0];
+		public string[] exceptAnimations = new string[0];
 		[NonSerialized] List<Collider> touching = new List<Collider>();
 
 		internal bool isOn
@@ -54,7 +56,7 @@ namespace SpriteFactory
 			{
 				Sprite s = GetComponentInParent<Sprite>();
 				if (s == null || !s.isActiveAndEnabled || !gameObject.activeInHierarchy) return false;
-				return animations.Length == 0 || Array.Exists(animations, s.IsAnimationPlaying);
+				return (animations.Length == 0 || Array.Exists(animations, s.IsAnimationPlaying)) && !Array.Exists(exceptAnimations, s.IsAnimationPlaying);
 			}
 		}
 
