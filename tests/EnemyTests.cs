@@ -137,12 +137,12 @@ namespace Game.Tests
 		[Fact]
 		public void AWarlockBelowThreeQuartersOfItsHPSummonsSkeletonsFromTheirPrefab()
 		{
-			// Six allies of great strength wear the warlock down while the player stands by.
+			// Six allies wear the warlock down, slowly enough for it to summon, while the player stands by.
 			LevelTable("EnemyWarlock", 2, 1000, 12, 0);
-			LevelTable("EnemyAlly", 1, 300, 40, 5);
+			LevelTable("EnemyAlly", 1, 300, 12, 5);
 			using (Start start = Prepared("EnemySummon", 2, 3, new[] { "warlock:1:1:2:1:EnemyWarlock", "alliesSoldier1:2:6:1:0:EnemyAlly" }))
 			{
-				string output = start.Run(IntoTheFight("frames 7200"));
+				string output = start.Run(IntoTheFight("frames 3000"));
 
 				Assert.Contains("Load resource file: CharacterData/Skeleton1", output);
 				Assert.Matches(@"Skeleton1\d+ init complete\.", output);
