@@ -75,6 +75,7 @@ namespace Host
 			GameObject cam = Obj("Camera", root);
 			cam.AddComponent<Camera>();
 			cam.AddComponent<UICamera>();
+			cam.AddComponent<joystickMapping>();
 			return root;
 		}
 	}

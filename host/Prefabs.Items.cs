@@ -61,6 +61,7 @@ namespace Host
 		{
 			GameObject g = Obj("itemText");
 			g.With<TextMeshPro>();
+			g.With<spriteAssetChecker>();
 			return g;
 		}
 

@@ -59,7 +59,9 @@ namespace Host
 			// Players' bodies and what they throw pass through one another.
 			Physics.IgnoreLayerCollision(LayerMask.NameToLayer("player"), LayerMask.NameToLayer("player"));
 			float length = floorTo - floorFrom, middle = (floorFrom + floorTo) / 2;
-			Solid("floor", middle, -0.5f, 0f, length, 1f, 20f).tag = "floor";
+			GameObject floor = Solid("floor", middle, -0.5f, 0f, length, 1f, 20f);
+			floor.tag = "floor";
+			floor.With<fallObjectSound>(f => { f.fallBody = Resources.Load<AudioClip>("Sound/fallBody"); f.fallJump = Resources.Load<AudioClip>("Sound/fallJump"); f.particles = new[] { Obj("dust", floor, false) }; });
 			PlayerWall(Solid("wallBack", middle, 2f, 3.5f, length, 6f, 1f));
 			PlayerWall(Solid("wallFront", middle, 2f, -3.5f, length, 6f, 1f));
 			Obj("playerStartPoint").At(floorFrom + 12f, 1.05f, 0f);
