@@ -16,7 +16,7 @@ namespace Game.Tests
 		{
 			Start start = new Start();
 			File.WriteAllText(start.DataFile("cache"), "{\"selectedStage\":\"Stage1-1\",\"stageDataFile\":\"Stage1-1\",\"selectedCharacter\":\"Swordsman\",\"isNewGame\":" + (newGame ? "true" : "false") + "}");
-			File.WriteAllText(start.DataFile("save"), "{\"StageRecordInfo\":{\"Stage 1\":{}}}");
+			File.WriteAllText(start.DataFile("save"), "{\"StageRecordInfo\":{\"Stage 1\":{},\"Stage 2\":{}}}");
 			File.WriteAllText(start.DataFile("Swordsman.json"), character);
 			return start;
 		}
@@ -97,8 +97,8 @@ namespace Game.Tests
 				Assert.Equal(5 * (int)cache["totalKill"], (int)cache["expGain"]);
 				string after = output.Substring(output.IndexOf("click: UI Root/clearMenu/Panel/btnNext"));
 				Assert.Contains("scene: Loading", after);
-				Assert.Contains("Error: Scene 'brook' couldn't be loaded", after);
-				Assert.Equal(1, Count(output, "Error:"));
+				Assert.Contains("scene: brook", after);
+				Assert.DoesNotContain("Error:", output);
 			}
 		}
 

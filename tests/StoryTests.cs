@@ -26,7 +26,7 @@ namespace Game.Tests
 				int first = output.IndexOf("storyText [Text \"StoryScene7C/01\"]");
 				int second = output.IndexOf("storyText [Text \"StoryScene7C/02\"]");
 				Assert.True(output.IndexOf("scene: StoryScene") < first && first < second, output);
-				Assert.True(output.IndexOf("'NewRuins1'", second) > second, output);
+				Assert.True(output.IndexOf("scene: NewRuins1", second) > second, output);
 				string cache = File.ReadAllText(start.DataFile("cache"));
 				Assert.Contains("\"selectedStage\": \"NewRuins1\"", cache);
 				Assert.Contains("\"stageDataFile\": \"NewRuins1\"", cache);
