@@ -64,7 +64,7 @@ namespace Game.Tests
 		/// <summary>Temple1a's fight, then along a lane (Vertical 1 the back, -1 the front) to the route triggers, the clear and Next.</summary>
 		static string Temple(Start start, string lane)
 		{
-			return start.Run(Fight(3).Concat(new[] { "axis Vertical " + lane + " 60", "axis Horizontal 1 600" }).Concat(Next).ToArray());
+			return start.Run(Fight(6).Concat(new[] { "axis Vertical " + lane + " 60", "axis Horizontal 1 600" }).Concat(Next).ToArray());
 		}
 
 		[Fact]
