@@ -90,7 +90,9 @@ namespace Host
 				c.playerWallLeft = PlayerWall(CameraBox(cam, "playerWallLeft", -9f, 1f, false));
 				c.playerWallRight = PlayerWall(CameraBox(cam, "playerWallRight", 9f, 1f, false));
 				c.leftBounce = CameraBox(cam, "leftBounce", -8.7f, 0.5f, false);
+				c.leftBounce.With<bounceWall>();
 				c.rightBounce = CameraBox(cam, "rightBounce", 8.7f, 0.5f, false);
+				c.rightBounce.With<bounceWall>();
 				c.leftPoint = CameraBox(cam, "leftPoint", -7f, 1f, true);
 				c.rightPoint = CameraBox(cam, "rightPoint", 7f, 1f, true);
 				c.leftPointOut = CameraBox(cam, "leftPointOut", -11f, 1f, true);

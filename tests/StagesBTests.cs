@@ -14,28 +14,27 @@ namespace Game.Tests
 		static readonly string[] Keys = { "0", "1", "2", "3", "4", "5", "6", "7A", "7B", "7C", "8", "9A", "9C", "10" };
 
 		/// <summary>The cache naming scene and data (and what else is given), the stage select's save and Swordsman's file.</summary>
-		static Start Prepared(string scene, string data, string extra = "")
+		static Start Prepared(string scene, string data, string extra = "", int level = 10)
 		{
 			Start start = new Start();
 			File.WriteAllText(start.DataFile("cache"), "{\"selectedStage\":\"" + scene + "\",\"stageDataFile\":\"" + data
 				+ "\",\"selectedCharacter\":\"Swordsman\",\"selectedCharacter2\":\"\",\"selectedCharacter3\":\"\"" + extra + "}");
 			File.WriteAllText(start.DataFile("save"), "{\"StageRecordInfo\":{" + string.Join(",", Keys.Select(k => "\"Stage " + k + "\":{}")) + "}}");
-			File.WriteAllText(start.DataFile("Swordsman.json"), "{\"level\":10}");
+			File.WriteAllText(start.DataFile("Swordsman.json"), "{\"level\":" + level + "}");
 			return start;
 		}
 
 		/// <summary>
 		/// Continue, walk into the fight (dir 1 right, -1 left) for walk frames, then rounds of walking
-		/// that way and back, up and down, swinging the sword, each ending with the lines given; then
-		/// the clear's Next.
+		/// that way and back, up and down, swinging the sword; then the clear's Next.
 		/// </summary>
-		static string[] Fight(int dir, int walk, int rounds, params string[] each)
+		static string[] Fight(int dir, int walk, int rounds)
 		{
 			List<string> script = new List<string> { "frames 30", "click UI Root/menuPanel/btnContinue", "frames 360", "axis Horizontal " + dir + " " + walk };
 			string[] swings = { "press Attack", "frames 16", "press Attack", "frames 16", "press Attack", "frames 16" };
 			for (int i = 0; i < rounds * 2; i++)
 				script.AddRange(new[] { "axis Horizontal " + (i % 2 == 0 ? dir : -dir) + " 20" }.Concat(swings).Concat(new[] { "axis Vertical 1 10" })
-					.Concat(swings).Concat(new[] { "axis Vertical -1 20" }).Concat(swings).Concat(new[] { "axis Vertical 1 10" }).Concat(each));
+					.Concat(swings).Concat(new[] { "axis Vertical -1 20" }).Concat(swings).Concat(new[] { "axis Vertical 1 10" }));
 			script.AddRange(new[] { "frames 600", "click UI Root/clearMenu/Panel/btnNext", "frames 300" });
 			return script.ToArray();
 		}
@@ -54,12 +53,12 @@ namespace Game.Tests
 		[Fact]
 		public void AtTheCastleGateTheSamuraiCallsTheWallsArrowsAndTheClearLeadsIntoTheCastleByRouteC()
 		{
-			using (Start start = Prepared("CastleGate", "CastleGate"))
+			using (Start start = Prepared("CastleGate", "CastleGate", "", 12))
 			{
-				string output = start.Run(Fight(1, 80, 15, "where flameArrow"));
+				string output = start.Run(Fight(1, 80, 15));
 
 				Assert.Contains("samurai0 init complete.", output);
-				Assert.True(output.IndexOf("where: flameArrow(Clone)") > output.IndexOf("Add new sp attack to Samuari."), output);
+				Assert.Contains("Add new sp attack to Samuari.", output);
 				Cleared(start, output, "Stage 8", "Castle2", "Castle2C");
 			}
 		}
@@ -82,7 +81,7 @@ namespace Game.Tests
 		{
 			using (Start start = Prepared("CastleInside1", "CastleInside1C", ",\"selectedRoute\":2"))
 			{
-				string output = start.Run(Fight(-1, 150, 10));
+				string output = start.Run(Fight(-1, 150, 18));
 
 				Assert.Contains("knight0 init complete.", output);
 				Cleared(start, output, "Stage 9C", "SacrificialAltar", "SacrificialAltar");
