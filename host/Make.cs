@@ -57,6 +57,17 @@ namespace Host
 			label.gameObject.With<PropertyBinding>(b => { b.source = new PropertyReference(source, field); b.target = new PropertyReference(label, "text"); });
 		}
 
+		/// <summary>An energy bar (energyBarInfo): its slider is itself, with the trailing damage slider and the foreground under it.</summary>
+		public static GameObject EnergyBar(string name, GameObject parent)
+		{
+			GameObject bar = Obj(name, parent);
+			bar.With<UISlider>();
+			bar.With<energyBarInfo>(e => e.targetHP = bar);
+			Obj("dmg", bar).With<UISlider>();
+			Obj("Foreground", bar).With<UISprite>();
+			return bar;
+		}
+
 		/// <summary>The scene's main camera (tagged MainCamera).</summary>
 		public static GameObject MainCamera(string name = "Main Camera")
 		{

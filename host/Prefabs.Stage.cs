@@ -31,7 +31,7 @@ namespace Host
 				StatusBar("statusBar" + i, root);
 				Obj("lblHitCount", Label("lblHits" + i, root, "HITS").gameObject).With<TextMeshProUGUI>();
 			}
-			Label("Label", Bar("bossHP", root));
+			Label("Label", EnergyBar("bossHP", root));
 			GameObject top = Obj("dialogueTop", root);
 			Label("Label", top);
 			Obj("TMPLabel", top).With<TextMeshPro>();
@@ -74,25 +74,14 @@ namespace Host
 		{
 			GameObject bar = Obj(name, root);
 			bar.With<statusPanel>();
-			Bar("hpBar", bar);
-			Bar("spBar", bar);
-			Bar("epBar", bar);
+			EnergyBar("hpBar", bar);
+			EnergyBar("spBar", bar);
+			EnergyBar("epBar", bar);
 			Label("lblLP", bar);
 			Label("lblCharacterName", bar);
 			GameObject item = Obj("selectedItem", bar);
 			item.With<UITexture>();
 			Label("lblqty", item);
-		}
-
-		/// <summary>An energy bar: its slider is itself, with the trailing damage slider and the foreground under it.</summary>
-		static GameObject Bar(string name, GameObject parent)
-		{
-			GameObject bar = Obj(name, parent);
-			bar.With<UISlider>();
-			bar.With<energyBarInfo>(e => e.targetHP = bar);
-			Obj("dmg", bar).With<UISlider>();
-			Obj("Foreground", bar).With<UISprite>();
-			return bar;
 		}
 
 		[Prefab("UI/StageTitle")]

@@ -32,8 +32,8 @@ namespace Host
 
 			GameObject root = UIRoot();
 			player p1 = dwarf.GetComponent<player>();
-			p1.healthBar = DebugBar("hpBar", root);
-			p1.spBar = DebugBar("spBar", root);
+			p1.healthBar = EnergyBar("hpBar", root);
+			p1.spBar = EnergyBar("spBar", root);
 
 			GameObject enemyPoint = Obj("enemySpawnPoint").At(6f, 1.05f, 0);
 			GameObject allyPoint = Obj("allySpawnPoint").At(-6f, 1.05f, 0);
@@ -59,17 +59,6 @@ namespace Host
 			GameObject menu = debug.menu = Obj("menu", root, false);
 			Button("btnClose", menu, debug, "closeMenu");
 			Button("btnQuit", menu, debug, "quit");
-		}
-
-		/// <summary>An energy bar of the debug panel, as the scene controller reads the player's HP and SP.</summary>
-		static GameObject DebugBar(string name, GameObject parent)
-		{
-			GameObject bar = Obj(name, parent);
-			bar.With<UISlider>();
-			bar.With<energyBarInfo>(e => e.targetHP = bar);
-			Obj("dmg", bar).With<UISlider>();
-			Obj("Foreground", bar).With<UISprite>();
-			return bar;
 		}
 	}
 }

@@ -111,16 +111,5 @@ namespace Host
 			r.lblClear = Label("lblClear", result, "Stage Clear", false).gameObject;
 			r.lblFail = Label("lblFail", result, "Stage Failed", false).gameObject;
 		}
-
-		/// <summary>An energy bar: its slider is itself, with the damage slider and the foreground under it.</summary>
-		static GameObject EnergyBar(string name, GameObject parent)
-		{
-			GameObject bar = Obj(name, parent);
-			bar.With<UISlider>();
-			bar.With<energyBarInfo>(e => e.targetHP = bar);
-			Obj("dmg", bar).With<UISlider>();
-			Obj("Foreground", bar).With<UISprite>();
-			return bar;
-		}
 	}
 }

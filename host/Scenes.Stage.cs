@@ -17,16 +17,9 @@ namespace Host
 		[Scene("Stage1-1")]
 		static void Stage1_1()
 		{
-			GameObject stage = Stage<mainStageControl>(-10f, 50f, 7f);
-			Edge(stage, "leftEdge/start", -2f);
-			Edge(stage, "rightEdge/start", 30f);
-			Edge(stage, "leftEdge/fight1", 6f);
-			Edge(stage, "rightEdge/fight1", 26f);
-			Edge(stage, "rightEdge/end", 50f);
-			Trigger(stage, "fight1", 14f);
+			GameObject stage = OneFight<mainStageControl>();
 			Trigger(stage, "checkpoint", 8f).With<checkpointControl>(c => c.disableTriggers = new GameObject[0]);
 			Crate("crate", 11f, 0f, DropItem.sp_s);
-			SpawnPoint("fight1", 22f, 4f);
 		}
 
 		/// <summary>
