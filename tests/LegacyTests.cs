@@ -99,5 +99,26 @@ namespace Game.Tests
 				Assert.DoesNotContain("Error:", output);
 			}
 		}
+
+		[Fact]
+		public void DebugSceneCreatesItsFightersResetsThePlayerAndSetsACharactersLevel()
+		{
+			using (Start start = new Start())
+			{
+				string output = start.Run("frames 30", "click UI Root/menuPanel/btnDebug", "frames 60",
+					"click UI Root/debugPanel/btnCreateEnemy", "click UI Root/debugPanel/btnCreateAllies", "click UI Root/debugPanel/btnCreateBoss",
+					"frames 600", "dump", "click UI Root/debugPanel/btnReset", "frames 2", "dump",
+					"set UI Root/debugPanel/inputLevel 5", "click UI Root/debugPanel/btnSetLevel");
+
+				string[] dumps = Dumps(output);
+				Assert.Contains("scene: Terrain Test", output);
+				foreach (string fighter in new[] { "  enemy1 [", "  allies1 [", "  boss1 [" })
+					Assert.Contains(fighter, dumps[0]);
+				Assert.DoesNotContain("hpBar [UISlider \"1\"", dumps[0]);
+				Assert.Contains("hpBar [UISlider \"1\"", dumps[1]);
+				Assert.Equal(5, (int)Json(start, "Dwarf.json")["level"]);
+				Assert.DoesNotContain("Error:", output);
+			}
+		}
 	}
 }
