@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.Start;
 
 namespace Game.Tests
 {
@@ -26,8 +27,6 @@ namespace Game.Tests
 		static readonly string[] ToTheStart = { "frames 30", "click UI Root/menuPanel/btnContinue", "frames 360" };
 		/// <summary>Into the fight: the soldiers spawn to the right and come at the player.</summary>
 		static readonly string[] IntoTheFight = ToTheStart.Concat(new[] { "axis Horizontal 1 80" }).ToArray();
-
-		static string[] Dumps(string output) { return output.Split("dump: scene").Skip(1).ToArray(); }
 
 		static double Bar(string dump, string bar)
 		{

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game.Tests.Start;
 
 namespace Game.Tests
 {
@@ -23,8 +24,6 @@ namespace Game.Tests
 		}
 
 		static string[] Script(params string[] lines) { return new[] { "frames 30", "click UI Root/menuPanel/btnContinue" }.Concat(lines).ToArray(); }
-
-		static string[] Dumps(string output) { return output.Split("dump: scene").Skip(1).ToArray(); }
 
 		/// <summary>Whether the line is among player0's children in the dump.</summary>
 		static bool UnderPlayer0(string dump, string line)

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game.Tests.Start;
 
 namespace Game.Tests
 {
@@ -66,8 +67,6 @@ namespace Game.Tests
 			return Enumerable.Repeat(new[] { "axis Horizontal 1 15", "press Attack", "frames 12", "press Attack", "frames 12",
 				"axis Horizontal -1 15", "press Attack", "frames 12", "press Attack", "frames 12" }, rounds).SelectMany(r => r).ToArray();
 		}
-
-		static string[] Dumps(string output) { return output.Split("dump: scene").Skip(1).ToArray(); }
 
 		static float Bar(string dump, string bar)
 		{

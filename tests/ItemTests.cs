@@ -10,6 +10,7 @@ using CharController;
 using Newtonsoft.Json.Linq;
 using StageControl;
 using Xunit;
+using static Game.Tests.Start;
 
 namespace Game.Tests
 {
@@ -42,8 +43,6 @@ namespace Game.Tests
 		}
 
 		static readonly string[] IntoTheStage = { "frames 30", "click UI Root/menuPanel/btnContinue", "frames 360" };
-
-		static string[] Dumps(string output) { return output.Split("dump: scene").Skip(1).ToArray(); }
 
 		static string Value(string dump, string widget)
 		{

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game.Tests.Start;
 
 namespace Game.Tests
 {
@@ -22,10 +23,6 @@ namespace Game.Tests
 		static readonly string[] Continue = { "frames 30", "click UI Root/menuPanel/btnContinue", "frames 60" };
 
 		static string Run(Start start, params string[] script) { return start.Run(Continue.Concat(script).ToArray()); }
-
-		static string[] Dumps(string output) { return output.Split("dump: scene").Skip(1).ToArray(); }
-
-		static JObject Json(Start start, string file) { return JObject.Parse(File.ReadAllText(start.DataFile(file))); }
 
 		[Fact]
 		public void PrepareSceneShowsTheLevelAndStartsTheStageChosenOnItsMap()

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game.Tests.Start;
 
 namespace Game.Tests
 {
@@ -23,8 +24,6 @@ namespace Game.Tests
 
 		/// <summary>Continue into the stage; after the title card player 0 walks right into the trigger "fight1".</summary>
 		static readonly string[] IntoTheFight = { "frames 30", "click UI Root/menuPanel/btnContinue", "frames 360", "axis Horizontal 1 80" };
-
-		static string[] Dumps(string output) { return output.Split("dump: scene").Skip(1).ToArray(); }
 
 		static int Count(string text, string what) { return Regex.Matches(text, Regex.Escape(what)).Count; }
 

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game.Tests.Start;
 
 namespace Game.Tests
 {
@@ -36,10 +37,6 @@ namespace Game.Tests
 		}
 
 		static readonly string[] Next = { "frames 600", "dump", "click UI Root/clearMenu/Panel/btnNext", "frames 400" };
-
-		static string[] Dumps(string output) { return output.Split("dump: scene").Skip(1).ToArray(); }
-
-		static JObject Json(Start start, string file) { return JObject.Parse(File.ReadAllText(start.DataFile(file))); }
 
 		[Fact]
 		public void BattlefieldRoadSpawnsItsTargetFightOnceAndItsClearLeadsToFireVillage()

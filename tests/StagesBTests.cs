@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game.Tests.Start;
 
 namespace Game.Tests
 {
@@ -38,8 +39,6 @@ namespace Game.Tests
 			script.AddRange(new[] { "frames 600", "click UI Root/clearMenu/Panel/btnNext", "frames 300" });
 			return script.ToArray();
 		}
-
-		static JObject Json(Start start, string file) { return JObject.Parse(File.ReadAllText(start.DataFile(file))); }
 
 		/// <summary>The stage's record cleared, its Next going on to the next scene and data, and no error on the way.</summary>
 		static void Cleared(Start start, string output, string key, string nextScene, string nextData)

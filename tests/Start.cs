@@ -2,6 +2,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Game.Tests
 {
@@ -38,6 +40,12 @@ namespace Game.Tests
 		}
 
 		public string DataFile(string name) { return Path.Combine(DataDir, name); }
+
+		/// <summary>The text after each `dump`, in order.</summary>
+		public static string[] Dumps(string output) { return output.Split("dump: scene").Skip(1).ToArray(); }
+
+		/// <summary>A JSON file the game wrote into the start's data folder.</summary>
+		public static JObject Json(Start start, string file) { return JObject.Parse(File.ReadAllText(start.DataFile(file))); }
 
 		public void Dispose() { try { Directory.Delete(DataDir, true); } catch (IOException) { } }
 	}
