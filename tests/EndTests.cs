@@ -12,10 +12,10 @@ namespace Game.Tests
 	public class EndTests
 	{
 		/// <summary>The data folder after picking Swordsman and Stage1-1, with the character's file given.</summary>
-		static Start Prepared(string character, bool newGame = true)
+		static Start Prepared(string character, bool newGame = true, string cacheExtra = "")
 		{
 			Start start = new Start();
-			File.WriteAllText(start.DataFile("cache"), "{\"selectedStage\":\"Stage1-1\",\"stageDataFile\":\"Stage1-1\",\"selectedCharacter\":\"Swordsman\",\"isNewGame\":" + (newGame ? "true" : "false") + "}");
+			File.WriteAllText(start.DataFile("cache"), "{\"selectedStage\":\"Stage1-1\",\"stageDataFile\":\"Stage1-1\",\"selectedCharacter\":\"Swordsman\"" + cacheExtra + ",\"isNewGame\":" + (newGame ? "true" : "false") + "}");
 			File.WriteAllText(start.DataFile("save"), "{\"StageRecordInfo\":{\"Stage 1\":{},\"Stage 2\":{}}}");
 			File.WriteAllText(start.DataFile("Swordsman.json"), character);
 			return start;
@@ -122,10 +122,12 @@ namespace Game.Tests
 		[Fact]
 		public void ResultAddsTheStageExpAndLevelsUpPastNextThenGoesToPrepareScene()
 		{
-			// 5 EXP short of level 11; each soldier gives 5, and there is no bonus above the stage's level.
-			using (Start start = Prepared("{\"level\":10,\"exp\":2745}"))
+			// 5 EXP short of level 11; each soldier gives 5, and there is no bonus above the stage's level. Monk plays beside.
+			using (Start start = Prepared("{\"level\":10,\"exp\":2745}", true, ",\"selectedCharacter2\":\"Monk\""))
 			{
+				File.WriteAllText(start.DataFile("Monk.json"), "{\"level\":10}");
 				List<string> script = ClearStage1_1();
+				script.Insert(IntoTheFight.Length, "axis Horizontal 1 80 1");
 				script.AddRange(new[] { "click UI Root/clearMenu/Panel/btnResult", "frames 30", "dump",
 					"press Submit system", "frames 400", "dump", "press Submit system", "frames 120" });
 				string output = start.Run(script.ToArray());
@@ -143,6 +145,7 @@ namespace Game.Tests
 				Assert.Equal(11, (int)character["level"]);
 				Assert.Equal(exp, (int)character["exp"]);
 				Assert.Equal(3300, (int)character["next"]);
+				Assert.Equal("Swordsman", (string)character["name"]);
 				Assert.Contains("scene: PrepareScene", output);
 				Assert.Equal(0, Count(output, "Error:"));
 			}

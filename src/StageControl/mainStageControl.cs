@@ -3644,7 +3644,7 @@ namespace StageControl
 
             foreach (player item in playersControl)
             {
-                item.characterData.saveJSON(cache.selectedCharacter + ".json");
+                item.characterData.saveJSON(item.characterData.name + ".json");
             }
             Destroy(mainAudio);
             UnityEngine.SceneManagement.SceneManager.LoadScene("Result");
