@@ -30,6 +30,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CancelByAPlayerWhoNeverLockedInKeepsAnotherPlayersLock()
+		{
+			using (Start start = new Start())
+			{
+				// Player 0 locks Swordsman; player 1 joins on it and cancels; player 2 is refused it
+				// (start does nothing), takes the next character and starts.
+				start.Run("frames 5", "click UI Root/menuPanel/btnNewGame", "frames 40",
+					"press UISubmit 0", "frames 12", "press UISubmit 0", "frames 12", "press UISubmit 1", "frames 12", "press UICancel 1", "frames 12",
+					"press UISubmit 2", "frames 12", "press UISubmit 2", "frames 12", "press UIStart 0", "frames 12",
+					"axis UIHorizontal 1 1 2", "frames 12", "press UISubmit 2", "frames 12", "press UIStart 0", "frames 100");
+				string cache = File.ReadAllText(start.DataFile("cache"));
+				Assert.Contains("\"selectedCharacter\": \"Swordsman\"", cache);
+				Assert.Contains("\"selectedCharacter3\": \"Monk\"", cache);
+			}
+		}
+
+		[Fact]
 		public void SecondCancelWithNobodyJoinedGoesBackToTitle()
 		{
 			using (Start start = new Start())

@@ -208,8 +208,9 @@ public class selectCharacterControl2 : MonoBehaviour
 			}
 
 			// Re-enables the cancelled character for the other players before the ready check, so
-			// the all-ready panel reflects the freed slot.
-			enableOtherPlayerItem(playerId, selectedCharacter);
+			// the all-ready panel reflects the freed slot; one another player holds stays locked.
+			if(!checkIsDisable(playerId, selectedCharacter))
+				enableOtherPlayerItem(playerId, selectedCharacter);
 			
 			checkAllPlayersReady();
 
