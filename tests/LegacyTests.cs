@@ -102,6 +102,7 @@ namespace Game.Tests
 		{
 			using (Start start = new Start())
 			{
+				File.WriteAllText(start.DataFile("Dwarf.json"), "{\"level\":12,\"isPlayer\":true,\"saveMode\":0}");
 				string output = start.Run("frames 30", "click UI Root/menuPanel/btnDebug", "frames 60",
 					"click UI Root/debugPanel/btnCreateEnemy", "click UI Root/debugPanel/btnCreateAllies", "click UI Root/debugPanel/btnCreateBoss",
 					"frames 600", "dump", "click UI Root/debugPanel/btnReset", "frames 2", "dump",
@@ -114,6 +115,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("hpBar [UISlider \"1\"", dumps[0]);
 				Assert.Contains("hpBar [UISlider \"1\"", dumps[1]);
 				Assert.Equal(5, (int)Json(start, "Dwarf.json")["level"]);
+				Assert.True((bool)Json(start, "Dwarf.json")["isPlayer"]);
 				Assert.DoesNotContain("Error:", output);
 			}
 		}

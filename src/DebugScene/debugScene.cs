@@ -66,7 +66,7 @@ namespace DebugScene{
 
 				_charControl.saveMode = SaveFileMode.text;
 
-				_charControl.loadJSON(charaName + ".json");
+				_charControl = _charControl.loadJSON(charaName + ".json");
 				_charControl.setCharacterData(tmpD, level);
 				_charControl.saveJSON(charaName + ".json");
 				Debug.Log("Change " + charaName + " Level to: " + level);
