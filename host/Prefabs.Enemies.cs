@@ -106,8 +106,9 @@ namespace Host
 
 		/// <summary>
 		/// The castle wall's archers, no fighter but a wall: the points "0" to "2" its stage hands
-		/// it and the flaming arrow they loose; its sprite is set on it, as its Start never looks it up,
-		/// and it stands on the ground and never dodges (what its hits ask of the one who struck).
+		/// it and the flaming arrow they loose; no sprite (its Start never looks one up, and its hits
+		/// take no hit action without one), and it stands on the ground and never dodges (what its
+		/// hits ask of the one who struck).
 		/// </summary>
 		[Prefab("myPrefabs/wallAttacker")]
 		static GameObject WallAttacker()
@@ -115,7 +116,7 @@ namespace Host
 			GameObject g = Obj("wallAttacker");
 			for (int i = 0; i < 3; i++) Obj(i.ToString(), g).At(i - 1f, 3f, 0);
 			Arrow(g, "flameArrow");
-			wallAttacker wall = g.With<wallAttacker>(w => { w.animator = g.With<SpriteFactory.Sprite>(); w.attackPoints = new List<GameObject>(); w.grounded = true; w.characterData.dodgeEnable = false; });
+			wallAttacker wall = g.With<wallAttacker>(w => { w.attackPoints = new List<GameObject>(); w.grounded = true; w.characterData.dodgeEnable = false; });
 			Sounds(wall, 12);
 			return g;
 		}

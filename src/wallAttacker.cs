@@ -64,7 +64,7 @@ public class wallAttacker : CharController.EnemyAI1
             // Arrows keep flying after a hit instead of disappearing.
             characterData.specialAttacks[i].attackDatas[0].createObjectDisableOnHit = false;
             characterData.specialAttacks[i].attackDatas[0].createObjectUseLocator = false;
-            characterData.specialAttacks[i].attackDatas[0].createObjectUseLocatorRotation = false;
+            characterData.specialAttacks[i].attackDatas[0].createObjectUseLocatorRotation = true;
             characterData.specialAttacks[i].attackDatas[0].createObjectRotateByVelocity = true;
         }
     }

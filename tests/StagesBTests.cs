@@ -63,6 +63,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheWallsArrowsHitAPlayerWhoLetsTheSamuraiCome()
+		{
+			using (Start start = Prepared("CastleGate", "CastleGate", "", 12))
+			{
+				string output = start.Run("frames 30", "click UI Root/menuPanel/btnContinue", "frames 360", "axis Horizontal 1 80", "frames 3000");
+
+				Assert.Contains("samurai0 Do action: sp-attack4", output);
+				Assert.Contains("wallAttacker: animator is null. No hit action.", output);
+				Assert.DoesNotContain("Error:", output);
+			}
+		}
+
+		[Fact]
 		public void InsideTheCastleTheLordsFallEndsRouteBInItsEnding()
 		{
 			using (Start start = Prepared("CastleInside1", "CastleInside1A", ",\"selectedRoute\":1"))
