@@ -77,14 +77,14 @@ namespace Host
 			return g;
 		}
 
-		/// <summary>NGUI's root with its UI camera.</summary>
+		/// <summary>NGUI's root with its UI camera, high above the play area, where the stage's bodies never meet it.</summary>
 		public static GameObject UIRoot(string name = "UI Root")
 		{
-			GameObject root = Obj(name);
+			GameObject root = Obj(name).At(0f, 10000f, 0f);
 			root.AddComponent<UIRoot>();
 			root.AddComponent<UIPanel>();
 			GameObject cam = Obj("Camera", root);
-			cam.AddComponent<Camera>();
+			cam.AddComponent<Camera>().orthographic = true;
 			cam.AddComponent<UICamera>();
 			cam.AddComponent<joystickMapping>();
 			return root;

@@ -16,7 +16,7 @@ namespace Host
 			MainCamera();
 			GameObject root = UIRoot();
 			Obj("selecterCharacterInput").With<selecterCharacterInput>();
-			selectCharacterControl2 control = Obj("selectCharacterControl").With<selectCharacterControl2>();
+			selectCharacterControl2 control = Obj("selectCharacterControl").With<selectCharacterControl2>(c => c.rootPanel = root.GetComponent<UIPanel>());
 			control.allReadyPanel = Label("allReadyPanel", root, "Press Start", false).gameObject.With<UIPanel>();
 			control.playerSelectView = new UIScrollView[3];
 			for (int i = 0; i < 3; i++) control.playerSelectView[i] = PlayerColumn(root, i);

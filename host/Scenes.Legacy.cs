@@ -92,7 +92,7 @@ namespace Host
 			player p = hero.GetComponent<player>();
 			p.healthBar = EnergyBar("hpBar", root);
 			p.spBar = EnergyBar("spBar", root);
-			Obj("playerController").With<playerController>(c => c.objPlayer = hero);
+			control.playersController.Add(Obj("playerController").With<playerController>(c => c.objPlayer = hero));
 
 			inGameMenu menu = Obj("inGameMenu").With<inGameMenu>();
 			Button("btnMenu", root, menu, "Show");

@@ -67,9 +67,7 @@ namespace Host
 			options.popResolution = Popup("popResolution", main);
 			options.popFPS = Popup("popFPS", main, "30", "60", "120");
 			options.popLanguage = Popup("popLanguage", main, "English", "Chinese (Traditional)", "Chinese (Simplified)", "Japanese");
-			UIPopupList languages = options.popLanguage.GetComponent<UIPopupList>();
-			// The popup hands its choice to the localization manager, as the scene's language setter does.
-			EventDelegate.Add(languages.onChange, () => LocalizationManager.CurrentLanguage = languages.value);
+			options.popLanguage.With<LanguagePopup>();
 			options.joyMode = Obj("joyMode", main);
 			options.joyMode.With<UIToggle>();
 			options.chkShowDamage = Toggle("chkShowDamage", main);

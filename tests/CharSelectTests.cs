@@ -22,6 +22,7 @@ namespace Game.Tests
 			{
 				string output = start.Run(TwoPlayersStart);
 				Assert.True(output.IndexOf("scene: SelectStage") > output.IndexOf("scene: SelectCharacter2"), output);
+				Assert.Matches("Updated Select View\\[0\\] position: -[0-9]", output);
 				string cache = File.ReadAllText(start.DataFile("cache"));
 				Assert.Contains("\"selectedCharacter\": \"Monk\"", cache);
 				Assert.Contains("\"selectedCharacter2\": \"Swordsman\"", cache);

@@ -98,6 +98,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TestStagesSwordsmanWalksClearOfTheUIAndUIStartPausesHim()
+		{
+			using (Start start = Prepared("Test Stage"))
+			{
+				File.WriteAllText(start.DataFile("Swordsman.json"), "{\"level\":12,\"saveMode\":0}");
+				string output = Run(start, "frames 340", "axis Horizontal 1 60", "frames 60", "where Swordsman",
+					"press UIStart", "axis Horizontal 1 60", "where Swordsman", "frames 40", "press UIStart", "axis Horizontal 1 60", "where Swordsman");
+
+				string[] at = output.Split('\n').Where(l => l.StartsWith("where: Swordsman")).ToArray();
+				Assert.True(at.Length == 3 && at[0] != "where: Swordsman 0.00 1.00 0.00", output);
+				Assert.Equal(at[0], at[1]);
+				Assert.NotEqual(at[1], at[2]);
+			}
+		}
+
+		[Fact]
 		public void DebugSceneCreatesItsFightersResetsThePlayerAndSetsACharactersLevel()
 		{
 			using (Start start = new Start())

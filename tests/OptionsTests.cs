@@ -25,6 +25,7 @@ namespace Game.Tests
 				string output = start.Run("frames 30", "click UI Root/menuPanel/btnOptions", "frames 2", "dump");
 				Assert.Contains("setting opened. 0.3 ", output);
 				Assert.Contains("musicVolume [BoxCollider, UISlider \"0.3\"]", output);
+				Assert.Contains("popLanguage [BoxCollider, UIPopupList \"Japanese\"", output);
 			}
 		}
 
