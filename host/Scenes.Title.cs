@@ -38,11 +38,11 @@ namespace Host
 			titleScreen title = Obj("titleScreen").With<titleScreen>();
 			GameObject menu = Obj("menuPanel", root);
 			title.menuPanel = menu;
-			title.startFocus = Button("btnNewGame", menu, title, "startGame");
-			title.lblContinue = Button("btnContinue", menu, title, "continueGame");
-			Button("btnOptions", menu, title, "optionsShow");
-			title.lblQuitGame = Button("btnQuit", menu, title, "quitGame");
-			Button("btnDebug", menu, title, "startDebug");
+			title.startFocus = MenuButton("btnNewGame", menu, title, "startGame", 0f, true);
+			title.lblContinue = MenuButton("btnContinue", menu, title, "continueGame", -60f);
+			MenuButton("btnOptions", menu, title, "optionsShow", -120f);
+			title.lblQuitGame = MenuButton("btnQuit", menu, title, "quitGame", -180f);
+			MenuButton("btnDebug", menu, title, "startDebug", -240f);
 			title.lblVersion = Label("lblVersion", root).gameObject;
 			title.loadingPanel = Label("loadingPanel", root, "Loading", false).gameObject;
 			title.optionsPanel = OptionsMenu("optionsPanel", root, title, "optionsHide").gameObject;
@@ -113,6 +113,14 @@ namespace Host
 			g.AddComponent<BoxCollider>();
 			UIPopupList popup = g.With<UIPopupList>();
 			foreach (string item in items) popup.AddItem(item);
+			return g;
+		}
+
+		/// <summary>A title menu button at its height in the column, navigable by keys.</summary>
+		static GameObject MenuButton(string name, GameObject menu, titleScreen title, string method, float y, bool startsSelected = false)
+		{
+			GameObject g = Button(name, menu, title, method).At(0f, y, 0f);
+			g.With<UIKeyNavigation>(n => n.startsSelected = startsSelected);
 			return g;
 		}
 	}

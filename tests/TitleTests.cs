@@ -17,6 +17,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void KeysAloneOpenAndCloseOptionsThenStartANewGame()
+		{
+			using (Start start = new Start())
+			{
+				string output = start.Run("frames 30", "press DownArrow", "press Return", "frames 30", "dump",
+					"press UICancel system", "dump", "axis Vertical -1 5", "press JoystickButton0", "frames 60");
+				string[] dumps = Start.Dumps(output);
+				Assert.True(dumps[0].Contains("optionsPanel") && !dumps[0].Contains("menuPanel"), dumps[0]);
+				Assert.True(dumps[1].Contains("menuPanel") && !dumps[1].Contains("optionsPanel"), dumps[1]);
+				Assert.Contains("scene: SelectCharacter2", output);
+			}
+		}
+
+		[Fact]
 		public void ContinueResumesTheCachedStageThroughLoading()
 		{
 			using (Start start = new Start())

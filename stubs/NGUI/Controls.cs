@@ -190,7 +190,12 @@ public class UIPlaySound : MonoBehaviour
 	public void Play() { NGUITools.PlaySound(audioClip); }
 }
 
-/// <summary>The UI's camera and its input hooks; the start's clicks stand in for its mouse and touch handling.</summary>
+/// <summary>
+/// The UI's camera and its input hooks; the start's clicks stand in for its mouse and touch handling.
+/// Each frame the first active one reads keys and axes through the hooks only: a submit key sends
+/// the selected object "OnClick", the arrow keys and the Horizontal/Vertical axes move the selection
+/// along its UIKeyNavigation (an axis steps once per push, again every 0.25 s while held).
+/// </summary>
 public class UICamera : MonoBehaviour
 {
 	public delegate bool GetKeyStateFunc(KeyCode key);
@@ -201,6 +206,28 @@ public class UICamera : MonoBehaviour
 	public static GameObject selectedObject;
 	public KeyCode submitKey0 = KeyCode.Return, submitKey1 = KeyCode.JoystickButton0;
 	public KeyCode cancelKey0 = KeyCode.Escape, cancelKey1 = KeyCode.JoystickButton0 + 1;
+	static float nextAxisStep;
+
+	void Update()
+	{
+		if (FindObjectOfType<UICamera>() != this) return;
+		if (selectedObject != null && (GetKeyDown(submitKey0) || GetKeyDown(submitKey1)))
+			selectedObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		int x = (GetKeyDown(KeyCode.RightArrow) ? 1 : 0) - (GetKeyDown(KeyCode.LeftArrow) ? 1 : 0);
+		int y = (GetKeyDown(KeyCode.UpArrow) ? 1 : 0) - (GetKeyDown(KeyCode.DownArrow) ? 1 : 0);
+		if (x == 0 && y == 0 && Time.unscaledTime >= nextAxisStep)
+		{
+			x = Push(GetAxis("Horizontal"));
+			y = Push(GetAxis("Vertical"));
+			if (x != 0 || y != 0) nextAxisStep = Time.unscaledTime + 0.25f;
+		}
+		if (x == 0 && y == 0) return;
+		UIKeyNavigation nav = selectedObject != null ? selectedObject.GetComponent<UIKeyNavigation>() : null;
+		GameObject next = nav == null ? UIKeyNavigation.StartingSelected() : y > 0 ? nav.GetUp() : y < 0 ? nav.GetDown() : x > 0 ? nav.GetRight() : nav.GetLeft();
+		if (next != null) selectedObject = next;
+	}
+
+	static int Push(float value) { return value > 0.75f ? 1 : value < -0.75f ? -1 : 0; }
 
 	/// <summary>The Camera beside the first active UICamera.</summary>
 	public static Camera mainCamera

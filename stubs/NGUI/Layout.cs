@@ -134,16 +134,30 @@ public class SpringPanel : MonoBehaviour
 	}
 }
 
-/// <summary>Links to the items left and right of this one, and the object to go to on submit.</summary>
+/// <summary>Links to the items up, down, left and right of this one, and the object to go to on submit.</summary>
 public class UIKeyNavigation : MonoBehaviour
 {
-	public GameObject onLeft, onRight, onClick;
+	public GameObject onUp, onDown, onLeft, onRight, onClick;
+	/// <summary>Selects this object when it is enabled.</summary>
+	public bool startsSelected;
 
-	public GameObject GetLeft() { return Get(onLeft, -1f); }
-	public GameObject GetRight() { return Get(onRight, 1f); }
+	void OnEnable() { if (startsSelected) UICamera.selectedObject = gameObject; }
+	void OnClick() { if (onClick != null && onClick.activeInHierarchy) UICamera.selectedObject = onClick; }
+
+	public GameObject GetUp() { return Get(onUp, Vector3.up); }
+	public GameObject GetDown() { return Get(onDown, Vector3.down); }
+	public GameObject GetLeft() { return Get(onLeft, Vector3.left); }
+	public GameObject GetRight() { return Get(onRight, Vector3.right); }
+
+	/// <summary>The first active one that starts selected, where a push goes when the selection has no navigation.</summary>
+	public static GameObject StartingSelected()
+	{
+		foreach (UIKeyNavigation nav in FindObjectsOfType<UIKeyNavigation>()) if (nav.startsSelected) return nav.gameObject;
+		return null;
+	}
 
 	/// <summary>The link when it is set and active, else the nearest navigable sibling that way.</summary>
-	GameObject Get(GameObject link, float direction)
+	GameObject Get(GameObject link, Vector3 direction)
 	{
 		if (link != null && link.activeInHierarchy) return link;
 		if (transform.parent == null) return null;
@@ -151,7 +165,7 @@ public class UIKeyNavigation : MonoBehaviour
 		float bestDistance = float.MaxValue;
 		foreach (Transform t in transform.parent)
 		{
-			float d = (t.position.x - transform.position.x) * direction;
+			float d = Vector3.Dot(t.position - transform.position, direction);
 			if (d > 0f && d < bestDistance && t.gameObject.activeInHierarchy && t.GetComponent<UIKeyNavigation>() != null)
 			{
 				best = t.gameObject;
