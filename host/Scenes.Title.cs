@@ -117,7 +117,8 @@ namespace Host
 		/// <summary>A title menu button at its height in the column, navigable by keys.</summary>
 		static GameObject MenuButton(string name, GameObject menu, titleScreen title, string method, float y, bool startsSelected = false)
 		{
-			GameObject g = Button(name, menu, title, method).At(0f, y, 0f);
+			GameObject g = Button(name, menu, title, method);
+			g.transform.localPosition = new Vector3(0f, y, 0f);
 			g.With<UIKeyNavigation>(n => n.startsSelected = startsSelected);
 			return g;
 		}
