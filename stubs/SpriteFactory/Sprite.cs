@@ -93,7 +93,7 @@ namespace SpriteFactory
 		public bool IsAnimationPlaying(string name) { return playing && currentAnimation == name; }
 		public int[] GetAnimationFrameCounts() { return animations.ConvertAll(c => c.frameCount).ToArray(); }
 
-		public void Pause() { paused = true; pauseLeft = 0f; }
+		public void Pause() { paused = true; pauseLeft = float.PositiveInfinity; }
 		public void Pause(float seconds) { paused = true; pauseLeft = seconds; }
 		public void Unpause() { paused = false; pauseLeft = 0f; }
 
@@ -126,7 +126,7 @@ namespace SpriteFactory
 
 		void Update()
 		{
-			if (paused && pauseLeft > 0f && (pauseLeft -= Time.deltaTime) <= 0f) Unpause();
+			if (paused && (pauseLeft -= Time.deltaTime) <= 0f) Unpause();
 			if (!playing || paused) return;
 			int run = plays;
 			if (!frameSent) { frameSent = true; SendFrame(); if (run != plays) return; }
