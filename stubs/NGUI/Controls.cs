@@ -193,8 +193,9 @@ public class UIPlaySound : MonoBehaviour
 /// <summary>
 /// The UI's camera and its input hooks; the start's clicks stand in for its mouse and touch handling.
 /// Each frame the first active one reads keys and axes through the hooks only: a submit key sends
-/// the selected object "OnClick", the arrow keys and the Horizontal/Vertical axes move the selection
-/// along its UIKeyNavigation (an axis steps once per push, again every 0.25 s while held).
+/// the selected object "OnClick" (or selects its UIKeyNavigation's onClick where set instead), the
+/// arrow keys and the Horizontal/Vertical axes move the selection along its UIKeyNavigation (an
+/// axis steps once per push, again every 0.25 s while held).
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -212,7 +213,11 @@ public class UICamera : MonoBehaviour
 	{
 		if (FindObjectOfType<UICamera>() != this) return;
 		if (selectedObject != null && (GetKeyDown(submitKey0) || GetKeyDown(submitKey1)))
-			selectedObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		{
+			UIKeyNavigation link = selectedObject.GetComponent<UIKeyNavigation>();
+			if (link != null && link.onClick != null && link.onClick.activeInHierarchy) selectedObject = link.onClick;
+			else selectedObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
 		int x = (GetKeyDown(KeyCode.RightArrow) ? 1 : 0) - (GetKeyDown(KeyCode.LeftArrow) ? 1 : 0);
 		int y = (GetKeyDown(KeyCode.UpArrow) ? 1 : 0) - (GetKeyDown(KeyCode.DownArrow) ? 1 : 0);
 		if (x == 0 && y == 0 && Time.unscaledTime >= nextAxisStep)

@@ -142,7 +142,6 @@ public class UIKeyNavigation : MonoBehaviour
 	public bool startsSelected;
 
 	void OnEnable() { if (startsSelected) UICamera.selectedObject = gameObject; }
-	void OnClick() { if (onClick != null && onClick.activeInHierarchy) UICamera.selectedObject = onClick; }
 
 	public GameObject GetUp() { return Get(onUp, Vector3.up); }
 	public GameObject GetDown() { return Get(onDown, Vector3.down); }
