@@ -192,7 +192,7 @@ public class UIPlaySound : MonoBehaviour
 
 /// <summary>
 /// The UI's camera and its input hooks; the start's clicks stand in for its mouse and touch handling.
-/// Each frame the first active one reads keys and axes through the hooks only: a submit key sends
+/// Each frame the first one to update reads keys and axes through the hooks only: a submit key sends
 /// the selected object "OnClick" (or selects its UIKeyNavigation's onClick where set instead), the
 /// arrow keys and the Horizontal/Vertical axes move the selection along its UIKeyNavigation (an
 /// axis steps once per push, again every 0.25 s while held).
@@ -208,10 +208,12 @@ public class UICamera : MonoBehaviour
 	public KeyCode submitKey0 = KeyCode.Return, submitKey1 = KeyCode.JoystickButton0;
 	public KeyCode cancelKey0 = KeyCode.Escape, cancelKey1 = KeyCode.JoystickButton0 + 1;
 	static float nextAxisStep;
+	static int actedFrame = -1;
 
 	void Update()
 	{
-		if (FindObjectOfType<UICamera>() != this) return;
+		if (Time.frameCount == actedFrame) return;
+		actedFrame = Time.frameCount;
 		if (selectedObject != null && (GetKeyDown(submitKey0) || GetKeyDown(submitKey1)))
 		{
 			UIKeyNavigation link = selectedObject.GetComponent<UIKeyNavigation>();
