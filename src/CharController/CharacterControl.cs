@@ -92,8 +92,8 @@ namespace CharController
         }
 
         /// <summary>
-        /// Writes to persistentDataPath; in binary mode nothing is written yet the method still
-        /// logs and returns true.
+        /// Writes to persistentDataPath; in binary mode nothing is written and the method returns
+        /// false.
         /// </summary>
         public bool saveJSON(string fileName)
         {
@@ -103,6 +103,7 @@ namespace CharController
             if (saveMode == SaveFileMode.binary) //Binary save method is outdate. DO NOT use it.
             {
                 Debug.LogError("No Binary save support !!");
+                return false;
             }
             else
             {
@@ -992,12 +993,14 @@ namespace CharController
 
 		public void dropItem(int index)
 		{
-			this.inventory.itemsList.Remove (this.inventory.itemsList [index]);
+			dropItem (this.inventory.itemsList [index]);
 		}
 
 		public void dropItem(ItemInfo item)
 		{
 			this.inventory.itemsList.Remove (item);
+			if (this.inventory.selectedItem >= this.inventory.itemsList.Count)
+				this.inventory.selectedItem = 0;
 		}
 
         public bool isTarget(string tagName)
