@@ -1052,7 +1052,7 @@ namespace CharController
 				}
 				else
 				{
-					newPos = new Vector3((objPlayer.transform.position.x + Random.Range(minAttackDistance, maxAttackDistance)) * faceDirection, transform.position.y, objPlayer.transform.position.z + Random.Range(minAttackDistance, maxAttackDistance));
+					newPos = new Vector3(objPlayer.transform.position.x + Random.Range(minAttackDistance, maxAttackDistance) * faceDirection, transform.position.y, objPlayer.transform.position.z + Random.Range(minAttackDistance, maxAttackDistance));
 				}
 				return newPos;
 			}
