@@ -485,7 +485,7 @@ namespace CharController
                     _rigidbody.position = Vector3.Lerp(_lerpStart, _lerpEnd, distCovered * _lerpSpeed);
                     break;
                 case easeType.easeOut:
-                    float tmpT = Time.fixedDeltaTime - _lerpStartTime;
+                    float tmpT = Time.time - _lerpStartTime;
                     tmpT = _lerpSpeedEnd * Mathf.Sin(tmpT * (Mathf.PI / 2)) + _lerpSpeed;
                     _rigidbody.position = Vector3.Lerp(_lerpStart, _lerpEnd, tmpT);
                     break;
@@ -911,6 +911,13 @@ namespace CharController
                     break;
                 case easeType.easeOut:
                     lerpToPosition(transform.position, _lerpEnd, _lerpSpeed, _lerpOffset);
+                    break;
+                case easeType.linearByRange:
+                case easeType.smoothstep:
+                    lerpToPosition(transform.position, _lerpEnd, _lerpSpeed, _lerpOffset, _lerpType);
+                    break;
+                case easeType.linearByTime:
+                    lerpToPosition(transform.position, _lerpEnd, _lerpSpeed, _lerpOffset, _lerpType, _lerpTimeTotal * (1.0f - _lerpDuration));
                     break;
                 case easeType.jump:
                     // The jump is lengthened by the pause, then restarted with the remaining time.
@@ -1891,7 +1898,7 @@ namespace CharController
                             }
                             else
                             {
-                                lerpToPosition(transform.position, lerpToPos, tmpData.moveSpeed, tmpData.moveOffset, tmpData.moveEase, tmpData.moveTime, 0);
+                                lerpToPosition(transform.position, lerpToPos, tmpData.moveSpeed, tmpData.moveOffset, tmpData.moveEase, tmpData.moveTime, tmpData._jumpStartVelocityY);
                             }
                         }
                     }
@@ -2767,7 +2774,7 @@ namespace CharController
         {
             if (animator != null)
             {
-                if (characterData.dodgeEnable)
+                if (characterData.dodgeEnable && characterData.dodgeAttackIdx != -1)
                 {
                     return animator.IsAnimationPlaying(characterData.attackDatas[characterData.dodgeAttackIdx].name);
                 }
@@ -3158,7 +3165,7 @@ namespace CharController
 
         public virtual void dodge()
         {
-            dodge((transform.position.x + (characterData.dodgeDistant.x * faceDirection)), transform.position.y + characterData.dodgeDistant.y, transform.position.z + characterData.dodgeDistant.z);
+            dodge(characterData.dodgeForce.x * faceDirection, characterData.dodgeForce.y, 0);
         }
 
         /// <summary>
