@@ -100,13 +100,13 @@ public class CreditsControl : MonoBehaviour {
 		float t = 0;
 		Color fromFadeColor = new Color (_fadeTexture.color.r, _fadeTexture.color.g, _fadeTexture.color.b, 0.0f);
 		Color toFadeColor = new Color (_fadeTexture.color.r, _fadeTexture.color.g, _fadeTexture.color.b, 1.0f);
-		while (t < fadeSeconds) {
+		while (t < 1f) {
 			_fadeTexture.color = Color.Lerp (fromFadeColor, toFadeColor, t);
-			_audio.volume = Mathf.Lerp (1,0,t);
+			if (_audio) _audio.volume = Mathf.Lerp (1,0,t);
 			t += Time.deltaTime / fadeSeconds;
-			if (t >= fadeSeconds) {
+			if (t >= 1f) {
 				_fadeTexture.color = new Color (_fadeTexture.color.r, _fadeTexture.color.g, _fadeTexture.color.b, 1.0f);
-				_audio.volume = 0f;
+				if (_audio) _audio.volume = 0f;
 			}
 			yield return null;
 		}
