@@ -362,6 +362,7 @@ public class DemonAI : EnemyAI1, SetAI {
 		while (animator.IsAnimationPlaying ("sp-attack2Start")) {			
 			if (isRecoverying()){
 				_sp2Attacking=false;
+				yield break;
 			}
 			yield return null;
 		}
