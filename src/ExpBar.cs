@@ -146,14 +146,15 @@ public class ExpBar : MonoBehaviour {
     lerpPoint[idx].isLerping = true;
 
     // time is a normalized 0..1 value that grows by deltaTime/lerpTime, so the loop ends once it
-    // reaches 1 when lerpTime is at least 1.
-    while (time < lerpTime)
+    // reaches 1.
+    while (time < 1f)
     {
       GetComponent<UISlider>().value = Mathf.Lerp(from, to, time);
       time += Time.deltaTime / lerpTime;
       displayExp = Mathf.Round(Mathf.Lerp((float)lerpPoint[idx].lerpFromPoint, (float)lerpPoint[idx].lerpToPoint, time)).ToString();
       yield return null;
     }
+    GetComponent<UISlider>().value = to;
 
     bool levelUp = false;
     // A segment that reaches the slider's end counts as a level-up and plays the sound.
