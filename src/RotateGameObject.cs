@@ -13,7 +13,7 @@ public class RotateGameObject : MonoBehaviour {
         if (local)
         {
             // Local mode turns only around the object's up axis at rot_speed_x degrees per second.
-            transform.RotateAroundLocal(transform.up, Time.fixedDeltaTime * rot_speed_x);
+            transform.Rotate(Vector3.up, Time.fixedDeltaTime * rot_speed_x, Space.Self);
         }
         else
             transform.Rotate(Time.fixedDeltaTime * new Vector3(rot_speed_x, rot_speed_y, rot_speed_z), Space.World);
