@@ -27,9 +27,8 @@ namespace StageControl
 
     private void FadeInScreen()
     {
-      // Lerp clamps its t to 1, so a t built from time since startup soon jumps to the target
-      // colour; the fade may finish in a single frame.
-      texture.color = Color.Lerp(texture.color, Color.clear, fadeSpeed * Time.realtimeSinceStartup);
+      // Lerp clamps its t to 1, so t is built from the frame time to keep the fade gradual.
+      texture.color = Color.Lerp(texture.color, Color.clear, fadeSpeed * Time.deltaTime);
       // Below 5% alpha the overlay is set fully clear and turned off so it stops drawing.
       if (texture.color.a <= 0.05f)
       {
@@ -40,7 +39,7 @@ namespace StageControl
     }
     private void FadeOutScreen()
     {
-      texture.color = Color.Lerp(texture.color, Color.black, fadeSpeed * Time.realtimeSinceStartup);
+      texture.color = Color.Lerp(texture.color, Color.black, fadeSpeed * Time.deltaTime);
 
       // The scene loads once alpha reaches 0.95; loading continues each frame until the scene
       // changes.
