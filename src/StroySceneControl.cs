@@ -181,10 +181,9 @@ public class StroySceneControl : MonoBehaviour
         { 
             float fadeTime = 3f;
             float t = 0; 
-            // t is normalised time (0 to 1) and the loop stops once t reaches fadeTime (3), so
-            // volume hits 0 after one fadeTime. The lerp clamps while t runs on, which makes the
-            // fade take 9 seconds.
-            while (t < fadeTime)
+            // t is normalised time (0 to 1) and the loop stops once t reaches 1, so
+            // volume hits 0 after one fadeTime and the fade takes fadeTime seconds.
+            while (t < 1f)
             { 
                 _music.volume = Mathf.Lerp(1, 0, t); 
                 t += Time.deltaTime / fadeTime; 
@@ -263,15 +262,15 @@ public class StroySceneControl : MonoBehaviour
         Color toFadeColor = new Color(target.color.r, target.color.g, target.color.b, to);
 
         float t = 0;
-        // The same overshoot as the music fade applies here: t is already normalised, so the loop
-        // lasts imageFadeTime squared seconds. With 1.5 that is 2.25 s, with the colour reaching
-        // its target after 1.5 s.
-        while (t < imageFadeTime)
+        // As in the music fade, t is normalised, so the loop ends once t reaches 1 and the fade
+        // takes imageFadeTime seconds.
+        while (t < 1f)
         {
             target.color = Color.Lerp(fromFadeColor, toFadeColor, t);
             t += Time.deltaTime / imageFadeTime;
             yield return null;
         }
+        target.color = toFadeColor;
     }
 
     IEnumerator fadeTextTarget(Text target, float from = 0f, float to = 1f)
@@ -281,11 +280,12 @@ public class StroySceneControl : MonoBehaviour
 
         float t = 0;
         // The text fade shares imageFadeTime with the image fade.
-        while (t < imageFadeTime)
+        while (t < 1f)
         {
             target.color = Color.Lerp(fromFadeColor, toFadeColor, t);
             t += Time.deltaTime / imageFadeTime;
             yield return null;
         }
+        target.color = toFadeColor;
     }
 }
