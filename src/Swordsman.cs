@@ -354,7 +354,7 @@ public class swordsman : player, initData
 		characterData.specialAttacks[2].attackDatas.Add(new AttackData("sp-attack3-3b", 0.5f, -1, new Vector3[] { new Vector3(-0.2f, 0.9f, 0) }));
 
 		characterData.specialAttacks[2].attackDatas[0].attackForce = new Vector3[] { new Vector3(8, 0, 0) };
-		characterData.specialAttacks[2].attackDatas[0].attackForceAir = characterData.specialAttacks[2].attackDatas[2].attackForce;
+		characterData.specialAttacks[2].attackDatas[0].attackForceAir = characterData.specialAttacks[2].attackDatas[0].attackForce;
 		characterData.specialAttacks[2].attackDatas[0].move = new Vector3(0, 0, 0);
 		characterData.specialAttacks[2].attackDatas[0].hitSoundIdx = new int[] { 4 };
 		characterData.specialAttacks[2].attackDatas[0].moveSpeed = 4;
@@ -370,7 +370,7 @@ public class swordsman : player, initData
 		characterData.specialAttacks[2].attackDatas[0].pauseParticleWhenHit = true;
 
 		characterData.specialAttacks[2].attackDatas[1].attackForce = new Vector3[] { new Vector3(6, 0, 0) };
-		characterData.specialAttacks[2].attackDatas[1].attackForceAir = characterData.specialAttacks[2].attackDatas[2].attackForce;
+		characterData.specialAttacks[2].attackDatas[1].attackForceAir = characterData.specialAttacks[2].attackDatas[1].attackForce;
 		characterData.specialAttacks[2].attackDatas[1].move = new Vector3(0, 0, 0);
 		characterData.specialAttacks[2].attackDatas[1].moveSpeed = 0;
 		characterData.specialAttacks[2].attackDatas[1].castSoundIdx = new int[] { 0 };
