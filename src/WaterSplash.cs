@@ -96,6 +96,17 @@ public class WaterSplash : MonoBehaviour {
 		}
 	}
 
+	void OnTriggerExit(Collider col)
+	{
+		if(col.isTrigger) return;
+
+		MainControl mainControl = col.transform.root.gameObject.GetComponent<MainControl>();
+		if(mainControl && _inWaterObjsInstance.Remove(mainControl.GetInstanceID()))
+		{
+			mainControl.OnEmitdust -= Control_OnEmitdust;
+		}
+	}
+
 	/// <summary>
 	/// Dust kicked up by a subscribed fighter becomes a small splash at water height; each part is
 	/// skipped when its prefab or clip is missing.
