@@ -481,11 +481,12 @@ public class assassinEliteAI : EnemyAI1, SetAI {
 		animator.Play("sp-attack2Start");
 
 		StartCoroutine(lerpWithDelay( (transform.position), (transform.position + (tmpData.move)), tmpData.moveSpeed, tmpData.moveOffset, tmpData.moveDelay, easeType.linear, tmpData.moveTime ));
-		// Waits for the rise animation to end before leaping; being hit only clears the flag and
-		// does not stop the sequence.
+		// Waits for the rise animation to end before leaping; being hit clears the flag and
+		// ends the sequence.
 		while(animator.IsAnimationPlaying("sp-attack2Start")){
 			if(isRecoverying()){
 				_sp2Attacking=false;
+				yield break;
 			}
 			yield return null;
 		}
