@@ -259,10 +259,14 @@ public class selectCharacterControl2 : MonoBehaviour
 
 	void selectCharacterScrollViewOnReady (int playerId, string selected, GameObject selectedObj)
 	{
-		// Rejects a character another ready player already holds, even though the view itself may
-		// have already marked itself ready when the item was not flagged disabled.
+		// Rejects a character another ready player already holds, and clears the ready state the
+		// view may have already set when the item was not flagged disabled.
 		if(checkIsDisable(playerId, selected))
 		{			
+			selectCharacterScrollView ownView = playerSelectView[playerId].transform.parent.gameObject.GetComponent<selectCharacterScrollView>();
+			ownView.selectedPanel.SetActive(false);
+			ownView.enable = true;
+			ownView.ready = false;
 			if(selectDisable != null)
 			{
 				NGUITools.PlaySound(selectDisable);
