@@ -47,7 +47,8 @@ public class bounceWall : MonoBehaviour
             SpriteFactory.Sprite animator = control.animator;
             if (animator != null && animator.IsAnimationPlaying("hitfly"))
             {
-                bounceingObj.Add(objTarget.name);
+                string targetName = objTarget.name;
+                bounceingObj.Add(targetName);
 
                 // Kinematic during the hold keeps physics from moving the fighter while the punch
                 // tween and paused animation play.
@@ -79,7 +80,7 @@ public class bounceWall : MonoBehaviour
                     objTarget.GetComponent<CharController.MainControl>().flip();
                 }
                 //remove bouceing list
-                StartCoroutine(removeObjAfter(objTarget.name, 0.5f));
+                StartCoroutine(removeObjAfter(targetName, 0.5f));
             }
         }
 
