@@ -47,7 +47,7 @@ public class energyBarInfo : MonoBehaviour {
   {
     // point / maxPoint gives the fill, so a maxPoint of 0 yields a non-finite value.
     hpSlider.GetComponent<UISlider>().value = point / maxPoint;
-    if (_dmgSprite != null)
+    if (_dmgSprite != null && Event.current.type == EventType.Repaint)
     {
       if (_dmgTimer > 0)
         _dmgTimer -= Time.deltaTime;

@@ -93,4 +93,13 @@ namespace UnityEngine
 		/// <summary>The joystick names the engine reports; the Rewired stand-in keeps it in step.</summary>
 		public static List<string> JoystickNames { get { return joysticks; } }
 	}
+
+	public enum EventType { Repaint }
+
+	/// <summary>The GUI event OnGUI handles: the engine sends OnGUI once a frame, as its repaint.</summary>
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
 }
