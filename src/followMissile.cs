@@ -53,7 +53,7 @@ public class followMissile : flyingAttackObject
 			
 			float theta = attackData.createObjectForce.y * Mathf.Deg2Rad;
 			
-			if(target != null){
+			{
 
 				// Scatter comes from attackData, which overrides the inspector value.
 				randomDistant = attackData.createObjectRandomEndRange;
