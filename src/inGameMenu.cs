@@ -47,10 +47,12 @@ public class inGameMenu : MonoBehaviour {
     public void QuitGame()
     {
         // back to main menu
+        Time.timeScale = 1;
         Application.LoadLevel("MainMenu");
     }
     public void Replay()
     {
+        Time.timeScale = 1;
         Application.LoadLevel("Test Stage");
     }
 }
