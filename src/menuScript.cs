@@ -383,8 +383,8 @@ public class menuScript : MonoBehaviour
         fxPro = settings.fxPro;
         showDebug = settings.showDebug;
 
-        // graphicQuality is required here even though Start treats it as optional.
-        Debug.Log("Quality value: " + graphicQuality.GetComponent<UIPopupList>().value+",bloom: "+settings.bloom+", ao:"+settings.hbao);
+        // graphicQuality is optional here, as it is in Start.
+        Debug.Log("Quality value: " + (graphicQuality != null ? graphicQuality.GetComponent<UIPopupList>().value : settings.graphicsQuality)+",bloom: "+settings.bloom+", ao:"+settings.hbao);
         settings.save();        
         applySettings();
         Debug.Log("Settings has saved.");        
