@@ -521,21 +521,18 @@ public class player : MainControl, RangeDetector {
 							faceDirection = -1;
 						}
 					} else {
-						// For sprites drawn facing right, a negative input sets faceDirection to 1
-						// and input is snapped to ±1, so facing is the mirror of the left-facing
-						// case.
+						// For sprites drawn facing right, a negative input sets faceDirection to 1,
+						// so facing is the mirror of the left-facing case.
 						if(horizontal < 0) {
 							if(faceDirection < 0) {
 								animator.FlipX();
 							}
 							faceDirection = 1;
-							horizontal = 1;
 						} else {
 							if(faceDirection > 0) {
 								animator.FlipX();
 							}
 							faceDirection = -1;
-							horizontal = -1;
 						}
 					}
 				}
@@ -878,9 +875,10 @@ public class player : MainControl, RangeDetector {
 				localchild = gotItems[itemInfo.name].transform.Find("whirlwind0").gameObject;
 				return localchild.GetComponent<Collider>();
 			}
-			// Find returns null for a missing child, and reading .gameObject then throws.
-			localchild = gotItems[itemInfo.name].transform.Find(colliderName).gameObject;
-			if (localchild.GetComponent<Collider>() != null)
+			// Find returns null for a missing child, which then goes to the search below.
+			Transform childTransform = gotItems[itemInfo.name].transform.Find(colliderName);
+			localchild = childTransform != null ? childTransform.gameObject : null;
+			if (localchild != null && localchild.GetComponent<Collider>() != null)
 			return localchild.GetComponent<Collider>();
 			else
 			{
