@@ -556,12 +556,14 @@ public class playerController : MonoBehaviour {
 			}
 
 			// update UI input
-			uihorizontal = playerInput.GetAxis(leftStickX);
-			uivertical = playerInput.GetAxis(leftStickY);
-			uisubmit = playerInput.GetButton(submit);
-			uicancel = playerInput.GetButton(cancel);
-			uistart = playerInput.GetButton(start);
-			uitips = playerInput.GetButton(tips);
+			if ( playerInput != null ) {
+				uihorizontal = playerInput.GetAxis(leftStickX);
+				uivertical = playerInput.GetAxis(leftStickY);
+				uisubmit = playerInput.GetButton(submit);
+				uicancel = playerInput.GetButton(cancel);
+				uistart = playerInput.GetButton(start);
+				uitips = playerInput.GetButton(tips);
+			}
 
 			if ( developerMode ) {
 				if ( Input.GetKeyUp(KeyCode.Space) ) {
