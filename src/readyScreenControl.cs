@@ -75,6 +75,9 @@ public class readyScreenControl : MonoBehaviour
                         //Load Character Prefab
                         GameObject player = Instantiate(Resources.Load("myPrefabs/" + (selected))) as GameObject;
                         createCharacterData(selected, player, C);
+                        C = new CharacterControl();
+                        C.saveMode = SaveFileMode.text;
+                        C = C.loadJSON(selected + ".json");
                     }
                 }
                 statusWindow.GetComponent<statusWindows>().refreshStatus(C);

@@ -54,6 +54,7 @@ namespace Game.Tests
 				Assert.Equal(10, (int)Json(start, "Monk.json")["level"]);
 				string[] dumps = Dumps(output);
 				Assert.Contains("statusWindow [", dumps[0]);
+				Assert.Contains("curLv [UILabel \"10\"", dumps[0]);
 				Assert.DoesNotContain("statusWindow [", dumps[1]);
 				Assert.Contains("cbStage0 [", dumps[2]);
 				Assert.DoesNotContain("sideMenuPanel", dumps[2]);
