@@ -109,8 +109,7 @@ public class selectStageControl : MonoBehaviour {
 			sysPlayer.controllers.AddController(ReInput.controllers.GetController(ControllerType.Keyboard, 0), false);
 		}
 		
-		// These handlers are added here and never removed, so they stay registered after the scene
-		// unloads.
+		// These handlers are added here and removed in OnDestroy when the scene unloads.
 		ReInput.ControllerConnectedEvent += ReInput_ControllerConnectedEvent;
 		ReInput.ControllerDisconnectedEvent += ReInput_ControllerDisconnectedEvent;
 		
@@ -149,6 +148,12 @@ public class selectStageControl : MonoBehaviour {
 		menuScript.addAllSystemPlayer();
 		// addAllSystemPlayer runs before the new joystick is handed to the next free player.
 		menuScript.AssignJoystickToNextPlayer(ReInput.controllers.GetJoystick(obj.controllerId));
+	}
+
+	private void OnDestroy()
+	{
+		ReInput.ControllerConnectedEvent -= ReInput_ControllerConnectedEvent;
+		ReInput.ControllerDisconnectedEvent -= ReInput_ControllerDisconnectedEvent;
 	}
 
 	private void OnGUI()
