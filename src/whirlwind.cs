@@ -16,8 +16,8 @@ public class whirlwind : flyingAttackObject {
     int count = 0;
 
     /// <summary>
-    /// Children are wired before base.OnEnable runs; handlers are added on each enable and never
-    /// removed, so repeated enables add duplicate subscriptions.
+    /// Children are wired before base.OnEnable runs; handlers are removed before being added on
+    /// each enable, so repeated enables keep a single subscription.
     /// </summary>
     public override void OnEnable()
     {
@@ -30,9 +30,11 @@ public class whirlwind : flyingAttackObject {
         // The first whirlwind shares this object's attack data instead of receiving a copy.
         GameObject originalCreate = transform.Find("whirlwind0").gameObject;
         originalCreate.GetComponent<flyingAttackObject>().attackData = attackData;
+        originalCreate.GetComponent<flyingAttackObject>().ObjectHit -= new flyingAttackObject.hitTarget(Whirlwind_ObjectHit);
         originalCreate.GetComponent<flyingAttackObject>().ObjectHit += new flyingAttackObject.hitTarget(Whirlwind_ObjectHit);
 
         extendCreater = transform.Find("whirlwindOffset").gameObject;
+        extendCreater.GetComponent<SM_prefabGenerator>().OnCreateObject -= new SM_prefabGenerator.createObject(Whirlwind_OnCreateObject);
         extendCreater.GetComponent<SM_prefabGenerator>().OnCreateObject += new SM_prefabGenerator.createObject(Whirlwind_OnCreateObject);
     }
 
