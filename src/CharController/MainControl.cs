@@ -3165,7 +3165,7 @@ namespace CharController
 
         public virtual void dodge()
         {
-            dodge(characterData.dodgeForce.x * faceDirection, characterData.dodgeForce.y, 0);
+            dodge(0f);
         }
 
         /// <summary>
