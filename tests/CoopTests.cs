@@ -121,7 +121,7 @@ namespace Game.Tests
 				Assert.Contains("Label [UILabel \"Castle2A/gate2\"]", dumps[2]);
 				Assert.DoesNotContain("dialogueBottom", dumps[3]);
 				Assert.StartsWith(" Castle2", dumps[3]);
-				Assert.Contains(dumps, d => d.StartsWith(" Loading") && d.Contains("\n  keepMusic [AudioSource]"));
+				Assert.Contains(dumps, d => d.StartsWith(" Loading") && d.Contains("\n  keepMusic [AudioSource \""));
 				Assert.StartsWith(" CastleInside1", dumps.Last());
 				JObject cache = Cache(start);
 				Assert.Equal("CastleInside1", (string)cache["selectedStage"]);

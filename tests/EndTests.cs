@@ -108,9 +108,14 @@ namespace Game.Tests
 			// Level 1 with no lives left, standing in the fight until the soldiers bring it down.
 			using (Start start = Prepared("{\"level\":1,\"lp\":0}", false))
 			{
-				string output = start.Run(IntoTheFight.Concat(new[] { "frames 9000", "dump", "click UI Root/clearMenu/Panel/btnNext", "frames 30" }).ToArray());
+				List<string> script = new List<string>(IntoTheFight);
+				for (int i = 0; i < 300; i++) script.AddRange(new[] { "frames 30", "dump" });
+				string output = start.Run(script.Concat(new[] { "click UI Root/clearMenu/Panel/btnNext", "frames 30" }).ToArray());
 
-				string fail = Dumps(output)[0];
+				string[] dumps = Dumps(output);
+				string fail = dumps.Last();
+				// The stage music fades out to silence before the fail menu opens with its own.
+				Assert.Contains(dumps.TakeWhile(d => !d.Contains("lblFail [")), d => d.Contains("mainMusicSource [AudioSource \"0\"]"));
 				Assert.Contains("lblFail [UILabel \"Stage Failed\"]", fail);
 				Assert.DoesNotContain("lblClear", fail);
 				Assert.Contains("scene: Stage1-1", output.Substring(output.IndexOf("click: UI Root/clearMenu/Panel/btnNext")));

@@ -3570,8 +3570,8 @@ namespace StageControl
         /// </summary>
         public static IEnumerator FadingAudio(AudioSource musicSource, float timer, FadeAudio fadeType)
         {
-            float start = fadeType == FadeAudio.Out ? 0 : musicSource.volume;
-            float end = fadeType == FadeAudio.Out ? musicSource.volume : 0;
+            float start = fadeType == FadeAudio.Out ? musicSource.volume : 0;
+            float end = fadeType == FadeAudio.Out ? 0 : musicSource.volume;
             float i = 0f;
             float step = 1 / timer;
             instance._fadingOutAudio = true;

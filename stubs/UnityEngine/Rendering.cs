@@ -1,6 +1,6 @@
 // Stand-in for Unity's rendering and audio components and assets: they keep their fields and
 // draw or play nothing. A camera maps points with its transform and projection; an audio source
-// plays for its clip's length.
+// plays for its clip's length, and a dump shows its volume.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -132,7 +132,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public static Camera main { get { foreach (GameObject g in GameObject.FindGameObjectsWithTag("MainCamera")) { Camera c = g.GetComponent<Camera>(); if (c != null && c.enabled) return c; } return null; } }
-		public static Camera current { get { return main; } }
 		public float fieldOfView { get; set; } = 60f;
 		public float orthographicSize { get; set; } = 5f;
 		public bool orthographic { get; set; }
@@ -192,7 +191,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Plays nothing; it counts as playing for its clip's length (forever when looping).</summary>
-	public class AudioSource : Behaviour
+	public class AudioSource : Behaviour, IDescribed
 	{
 		bool playing;
 		float startedAt;
@@ -208,6 +207,7 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
+		public string Describe() { return volume.ToString("0.###"); }
 	}
 
 	/// <summary>Draws nothing; it keeps whether it is playing or paused.</summary>
