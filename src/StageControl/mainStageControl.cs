@@ -2275,7 +2275,7 @@ namespace StageControl
 
                                 StartCoroutine(loadSection(currentSection.callWaveName));
                             }
-                            else if (currentSection.nextSectionType == SectionType.Target || currentSection.sectionType == SectionType.BossFight)
+                            else if (currentSection.nextSectionType == SectionType.Target || currentSection.nextSectionType == SectionType.BossFight)
                             {
                                 checkAndShowStoryDataAtEnd();
 
