@@ -177,10 +177,15 @@ public class BuffBase : MonoBehaviour
 
     /// <summary>
     /// Reverses Start's stat changes. Only isIndividual buffs destroy their own GameObject; the
-    /// others stay on after this.
+    /// others are disabled, so their effects over time stop and a later call, from the timer or a
+    /// recast, does not take the stats back twice.
     /// </summary>
     public virtual void OnBuffEnd(float destroyDelay=0)
 	{
+		if (!enabled)
+		{
+			return;
+		}
 		if (_mainControl != null)
 		{
 			_mainControl.speed -= speed;
@@ -198,6 +203,10 @@ public class BuffBase : MonoBehaviour
         if (isIndividual)
         {
             Destroy(gameObject, destroyDelay);
+        }
+        else
+        {
+            enabled = false;
         }
 
         if (effect != null)

@@ -23,7 +23,7 @@ namespace Game.Tests
 			+ "\"actualDamage\":39,\"actualDamageAir\":35,\"hitDown\":true,\"createObjectForce\":{\"x\":5,\"y\":2.75,\"z\":0},\"createObjectAttackType\":6,"
 			+ "\"createObjectLifeTime\":5,\"createObjectUseLocator\":true,\"createObjectUseLocatorRotation\":false,\"createObjectLocator\":\"throwItem\","
 			+ "\"createObjectColliderStart\":0.05,\"createObjectColliderDuration\":0.6}]}";
-		const string Ring = "{\"name\":\"Protection\",\"itemName\":\"ProtectionRing\",\"displayName\":\"Protection Ring\",\"qty\":1,\"maxQty\":5,\"chargeTime\":1.25,"
+		const string Ring = "{\"name\":\"Protection\",\"itemName\":\"ProtectionRing\",\"displayName\":\"Protection Ring\",\"qty\":2,\"maxQty\":5,\"chargeTime\":1.25,"
 			+ "\"attackData\":[{\"name\":\"RestoreBase\",\"offsetParticle\":[{\"x\":0,\"y\":0,\"z\":0}],\"createObjectAttackType\":10,\"createObjectLifeTime\":5,"
 			+ "\"createObjectUseLocatorRotation\":false,\"createObjectLocator\":\"throwItem\",\"createObjectFlip\":false,\"createObjectColliderDuration\":0}]}";
 		const string IceBlast = "{\"name\":\"iceblast\",\"itemName\":\"iceblastScroll\",\"displayName\":\"Ice Blast\",\"qty\":2,\"maxQty\":5,\"attackData\":[{"
@@ -50,6 +50,16 @@ namespace Game.Tests
 		}
 
 		static float Bar(string dump, string bar) { return float.Parse(Value(dump, bar), CultureInfo.InvariantCulture); }
+
+		/// <summary>Rounds of walking right, up, down and left over the fight, with these attacks each way.</summary>
+		static IEnumerable<string> Rounds(int count, string[] attacks)
+		{
+			for (int i = 0; i < count; i++)
+				foreach (string walk in new[] { "Horizontal 1", "Horizontal -1" })
+					foreach (string line in new[] { "axis " + walk + " 20" }.Concat(attacks).Concat(new[] { "axis Vertical 1 10" }).Concat(attacks)
+						.Concat(new[] { "axis Vertical -1 20" }).Concat(attacks).Concat(new[] { "axis Vertical 1 10" }))
+						yield return line;
+		}
 
 		/// <summary>Bombs thrown toward the fight, a dump after each while its damage numbers show.</summary>
 		static IEnumerable<string> Bombs(int count)
@@ -105,20 +115,16 @@ namespace Game.Tests
 		{
 			using (Start start = Prepared(Ring, IceBlast, Bomb))
 			{
+				// The ring is worn a second time after its first ward has run out.
 				List<string> script = new List<string>(IntoTheStage)
 				{
-					"press Throw_Item", "frames 120", "dump",
+					"press Throw_Item", "frames 2400", "press Throw_Item", "frames 120", "dump",
 					"axis Horizontal 1 40", "hold Item_Menu 5", "hold Item_Menu+Horizontal=-1 5", "frames 2",
 					"axis Horizontal 1 25", "frames 20", "press Throw_Item", "frames 60", "dump",
 					"hold Item_Menu 5", "hold Item_Menu+Vertical=-1 5", "frames 2",
 				};
 				script.AddRange(Bombs(4));
-				// Rounds of walking right, up, down and left over the fight, attacking each way.
-				string[] attacks = { "press Attack", "frames 16", "press Attack", "frames 16" };
-				for (int i = 0; i < 12; i++)
-					foreach (string walk in new[] { "Horizontal 1", "Horizontal -1" })
-						script.AddRange(new[] { "axis " + walk + " 20" }.Concat(attacks).Concat(new[] { "axis Vertical 1 10" }).Concat(attacks)
-							.Concat(new[] { "axis Vertical -1 20" }).Concat(attacks).Concat(new[] { "axis Vertical 1 10" }));
+				script.AddRange(Rounds(12, new[] { "press Attack", "frames 16", "press Attack", "frames 16" }));
 				script.AddRange(new[] { "frames 400", "dump" });
 				string output = start.Run(script.ToArray());
 
@@ -128,11 +134,55 @@ namespace Game.Tests
 				Assert.DoesNotContain("frost [frost]", dumps[5]);
 				Assert.Contains("Enemy die and drop heal_s x1", output);
 				Assert.Contains("lblClear [UILabel \"Stage Clear\"]", dumps.Last());
-				// The ward's defence and endurance are given back when the stage ends.
+				// Each ward's defence and endurance are given back once: by its time, or when the stage ends.
 				JObject saved = JObject.Parse(File.ReadAllText(start.DataFile("Swordsman.json")));
 				Assert.Equal(6, (int)saved["DEF"]);
 				Assert.Equal(0f, (float)saved["maxAntiKnockdown"]);
 				Assert.Equal(new[] { 0, 1 }, saved["inventory"]["itemsList"].Take(2).Select(i => (int)i["qty"]));
+				Assert.DoesNotContain("Error:", output);
+			}
+		}
+
+		static readonly string HealRing = Ring.Replace("\"Protection\"", "\"HealRing\"").Replace("ProtectionRing", "HealRing");
+
+		[Fact]
+		public void TwoBuffsOnAtTheClearAreBothTakenBackBeforeTheCharacterIsSaved()
+		{
+			using (Start start = Prepared(HealRing, Ring))
+			{
+				// The blessing, then the ward, just before the fight; the fight is won while both last.
+				List<string> script = new List<string>(IntoTheStage)
+				{
+					"axis Horizontal 1 75", "press Throw_Item", "frames 100",
+					"hold Item_Menu 5", "hold Item_Menu+Horizontal=-1 5", "frames 2", "press Throw_Item", "frames 100",
+				};
+				script.AddRange(Rounds(6, new[] { "press Attack", "frames 16", "press Attack", "frames 16", "press Attack", "frames 16" }));
+				script.AddRange(new[] { "frames 600", "dump" });
+				string output = start.Run(script.ToArray());
+
+				Assert.Contains("lblClear [UILabel \"Stage Clear\"]", Dumps(output).Last());
+				JObject saved = JObject.Parse(File.ReadAllText(start.DataFile("Swordsman.json")));
+				Assert.Equal(6, (int)saved["DEF"]);
+				Assert.Equal(4, (int)saved["MGR"]);
+				Assert.Equal(0f, (float)saved["maxAntiKnockdown"]);
+				Assert.DoesNotContain("Error:", output);
+			}
+		}
+
+		[Fact]
+		public void AHealRingsBlessingRestoresHealthOnlyUntilItsTimeIsUp()
+		{
+			using (Start start = Prepared(HealRing))
+			{
+				// The blessing is given in the fight; a dump each second while the soldiers strike.
+				List<string> script = new List<string>(IntoTheStage) { "axis Horizontal 1 80", "press Throw_Item" };
+				for (int i = 0; i < 60; i++) script.AddRange(new[] { "frames 60", "dump" });
+				string output = start.Run(script.ToArray());
+
+				float[] hp = Dumps(output).Select(d => Bar(d, "hpBar")).ToArray();
+				Assert.Contains(Enumerable.Range(1, 19), i => hp[i] > hp[i - 1]);
+				Assert.All(Enumerable.Range(31, 29), i => Assert.True(hp[i] <= hp[i - 1], string.Join(" ", hp)));
+				Assert.True(hp.Last() < 1f);
 				Assert.DoesNotContain("Error:", output);
 			}
 		}

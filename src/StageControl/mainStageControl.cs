@@ -1948,11 +1948,13 @@ namespace StageControl
             {
                 if (item.buffObjects.Count > 0)
                 {
-                    for (int i = 0; i < item.buffObjects.Count; i++)
+                    // OnBuffEnd takes each buff out of buffObjects, so a copy of the list is walked.
+                    List<GameObject> buffs = new List<GameObject>(item.buffObjects);
+                    for (int i = 0; i < buffs.Count; i++)
                     {
-                        if (item.buffObjects[i] != null)
+                        if (buffs[i] != null)
                         {
-                            BuffBase buff = item.buffObjects[i].GetComponent<BuffBase>();
+                            BuffBase buff = buffs[i].GetComponent<BuffBase>();
                             if (buff != null)
                             {
                                 buff.OnBuffEnd();
